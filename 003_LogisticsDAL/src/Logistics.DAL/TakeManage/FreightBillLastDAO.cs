@@ -1,0 +1,11 @@
+using System.Data.SqlClient;
+using Logistics.Model.TakeManage;
+using Logistics.Utility;
+
+namespace Logistics.DAL.TakeManage
+{
+	public class FreightBillLastDAO:NHDAO<FreightBillLastEntity,long>
+	{
+
+    }
+}

@@ -1,0 +1,31 @@
+using System.Data;
+using System.Data.SqlClient;
+using Logistics.DAL;
+using Logistics.Model.BalanceManage;
+using NHibernate;
+using NHibernate.Criterion;
+using System.Collections.Generic;
+
+namespace Logistics.DAL.BalanceManage
+{
+    public class SalaryProjectDAO : NHDAO<SalaryProjectEntity, long>
+    {
+        public IList<SalaryProjectEntity> Find()
+        {
+            IList<SalaryProjectEntity> ret = null;
+            ISession session = NHHelper.Instance.GetSession();
+            ret = session.CreateCriteria(typeof(SalaryProjectEntity))
+                .Add(Restrictions.Eq("DateState", true))
+                .AddOrder(Order.Asc("ListOrder"))
+                .List<SalaryProjectEntity>();
+
+            return ret;
+        }
+        public DataSet GetAllDs()
+        {
+            string sqlString = @"SELECT * FROM FI_SalaryProject WHERE SP_DateState=1 ORDER BY SP_ListOrder";
+
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sqlString);
+        }
+    }
+}
