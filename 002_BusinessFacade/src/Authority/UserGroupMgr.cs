@@ -1,6 +1,6 @@
 using Logistics.Model.Authority;
 using Logistics.DAL.Authority;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Logistics.Model;
 using Logistics.DAL;
 using System.Collections;

@@ -1,6 +1,6 @@
 using System;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Logistics.DAL;
 using Logistics.DAL.InfoManage;
 using Logistics.Model;

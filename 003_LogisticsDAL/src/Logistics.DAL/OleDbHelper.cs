@@ -21,6 +21,14 @@ namespace Logistics.DAL
         private OleDbHelper() { }
         #endregion  CONSTRUCTOR
 
+        /// <summary>
+        /// 配置的数据库连接字符串
+        /// </summary>
+        public static string ConnectionStringOA
+        {
+            get { return NHHelper.ConnectionString; }
+        }
+
         #region 公用方法
         /// <summary>
         /// Add parameter array to the command.

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using NHibernate;
 using NHibernate.Criterion;
-using Logistics.Model.SystemFramework;
 using Logistics.Model.InfoManage;
 using System.Data.SqlClient;
 using Logistics.Model.TakeManage;

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using System.Collections.Generic;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Logistics.Utility;
 using Logistics.DAL;
 using Logistics.DAL.BalanceManage;

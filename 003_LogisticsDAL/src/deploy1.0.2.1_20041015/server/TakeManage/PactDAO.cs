@@ -6,9 +6,7 @@ using System.Data.SqlClient;
 using NHibernate;
 using NHibernate.Criterion;
 using Logistics.Model;
-using Logistics.Model.TreasuryManage;
 using Logistics.Model.TakeManage;
-using Logistics.Model.TruckManage;
 using Logistics.Utility;
 using Logistics.Model.InfoManage;
 

@@ -40,7 +40,7 @@ namespace Logistics.DAL
 		{
 			using (IDbCommand dbCommand = GetSqlStringCommond(sqlString))
 			{	
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 				return dbCommand.ExecuteNonQuery();
 			}
 		}
@@ -49,7 +49,7 @@ namespace Logistics.DAL
 		{
 			using (IDbCommand dbCommand = GetSPCommond(spName))
 			{
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 				return dbCommand.ExecuteNonQuery();
 			}
 		}
@@ -59,7 +59,7 @@ namespace Logistics.DAL
 			IDbCommand dbCommand = GetSqlStringCommond(sqlString);
 			try
 			{
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 			
 				foreach (SqlParameter par in paramCol)
 				{
@@ -160,7 +160,7 @@ namespace Logistics.DAL
 			IDbCommand dbCommand = GetSqlStringCommond(sqlString);
 			try
 			{
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 			
 				DataTable dataTable = null;
 
@@ -207,7 +207,7 @@ namespace Logistics.DAL
 
 				DataTable dataTable = null;
 
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 				using (IDataReader reader = dbCommand.ExecuteReader())
 				{
 					DataTableFromDataReaderAdapter adapter = new DataTableFromDataReaderAdapter();
@@ -241,7 +241,7 @@ namespace Logistics.DAL
 		{
 			using (IDbCommand dbCommand = GetSqlStringCommond(sqlString))
 			{
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 
 				return dbCommand.ExecuteScalar();
 			}
@@ -262,7 +262,7 @@ namespace Logistics.DAL
 					dbCommand.Parameters.Add(paramCol[i]);
 				}
 
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 				Object obj = dbCommand.ExecuteScalar();
 				if (obj == System.DBNull.Value)
 					return null;
@@ -293,7 +293,7 @@ namespace Logistics.DAL
 
 				DataTable dataTable = null;
 			
-				NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+				NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 				using (IDataReader reader = dbCommand.ExecuteReader())
 				{
 					DataTableFromDataReaderAdapter adapter = new DataTableFromDataReaderAdapter();
@@ -333,7 +333,7 @@ namespace Logistics.DAL
 				dbCommand.Parameters.Add(par);
 			}
 
-			NHHelper.Instance.GetTransaction().Enlist(dbCommand);
+			NHHelper.Instance.GetTransaction().Enlist((System.Data.Common.DbCommand)dbCommand);
 			return dbCommand;
 		}
 

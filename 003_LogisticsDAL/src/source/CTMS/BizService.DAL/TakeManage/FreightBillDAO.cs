@@ -3,10 +3,8 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using Logistics.Utility;
-using Logistics.SystemCommon;
 using Logistics.Model.TakeManage;
 using Logistics.DAL.BillManage;
-using Logistics.SystemFramework.Db.Ado.DataSetCommand;
 using System.Collections.Generic;
 using NHibernate.Criterion;
 using NHibernate;
@@ -444,7 +442,7 @@ namespace Logistics.DAL.TakeManage
                 true,
                 sql,
                 "PKID",
-                sqlParams : conditionParameters.ToArray()
+                parms : conditionParameters.ToArray()
                 );
 
         }

@@ -1,0 +1,10 @@
+#!/bin/bash
+# Installs what is missing, builds the library and runs the tests.
+set -e
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel >/dev/null
+fi
+dotnet build Logistics.sln -nologo -v q
+dotnet test tests/Logistics.Tests --no-build -nologo
