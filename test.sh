@@ -1,5 +1,6 @@
 #!/bin/bash
-# Installs what is missing, builds the library and runs the tests.
+# Installs what is missing, builds the library, starts the SQL Server stand-in over a fresh
+# PostgreSQL database (stubs/SqlServer/start.sh) and runs the tests.
 set -e
 cd "$(dirname "$0")"
 if ! command -v mono >/dev/null; then
@@ -7,4 +8,5 @@ if ! command -v mono >/dev/null; then
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel >/dev/null
 fi
 dotnet build Logistics.sln -nologo -v q
+bash stubs/SqlServer/start.sh
 dotnet test tests/Logistics.Tests --no-build -nologo
