@@ -2,11 +2,14 @@
 # Stand-in for Microsoft SQL Server, written for this project's tests and example.
 # Installs and starts PostgreSQL, re-creates database `logistics` from the repo's db/*.sql,
 # builds the stand-in and (re)starts it on 127.0.0.1:$TDS_PORT (default 14330).
+# PG_DATABASE names the database (default logistics), so that several checkouts can run side by side.
 # Run as root; idempotent. Log and pid file: stubs/SqlServer/standin.log, standin.pid.
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 repo="$(cd "$here/../.." && pwd)"
 port="${TDS_PORT:-14330}"
+db="${PG_DATABASE:-logistics}"
+export PG_CONNECTION="${PG_CONNECTION:-Host=127.0.0.1;Port=5432;Database=$db;Username=postgres;Password=postgres}"
 log="$here/standin.log"
 pidfile="$here/standin.pid"
 export PGPASSWORD=postgres PGOPTIONS='-c client_min_messages=warning'
@@ -40,11 +43,11 @@ if [ -f "$pidfile" ]; then
     rm -f "$pidfile"
 fi
 
-pgsql -d postgres -c "DROP DATABASE IF EXISTS logistics WITH (FORCE)"
-pgsql -d postgres -c "CREATE DATABASE logistics ENCODING 'UTF8' TEMPLATE template0"
+pgsql -d postgres -c "DROP DATABASE IF EXISTS $db WITH (FORCE)"
+pgsql -d postgres -c "CREATE DATABASE $db ENCODING 'UTF8' TEMPLATE template0"
 for f in "$repo"/db/*.sql; do
     [ -e "$f" ] || continue
-    pgsql -d logistics -f "$f" || { echo "start.sh: $f failed" >&2; exit 1; }
+    pgsql -d "$db" -f "$f" || { echo "start.sh: $f failed" >&2; exit 1; }
 done
 
 nohup dotnet "$dll" --port "$port" >"$log" 2>&1 </dev/null &
