@@ -9,4 +9,7 @@ if ! command -v mono >/dev/null; then
 fi
 dotnet build Logistics.sln -nologo -v q
 bash stubs/SqlServer/start.sh
-dotnet test tests/Logistics.Tests --no-build -nologo
+dotnet test tests/Logistics.Tests --no-build -nologo | tee /tmp/logistics-test.out
+status=${PIPESTATUS[0]}
+sed -nE 's/.*Failed: +([0-9]+), Passed: +([0-9]+), Skipped: +([0-9]+).*/\2 passed, \1 failed, \3 skipped/p' /tmp/logistics-test.out
+exit $status
