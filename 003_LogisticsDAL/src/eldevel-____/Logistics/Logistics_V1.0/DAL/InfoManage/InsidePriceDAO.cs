@@ -27,7 +27,7 @@ namespace Logistics.DAL.InfoManage
             parms[3].Value = insidePriceData.Course;
             parms[4].Value = insidePriceData.DeadweightPrice;
             parms[5].Value = insidePriceData.CubagePrice;
-            int rslt = 0;
+            int rslt = OleDbHelper.ExecuteNonQuery(CommandType.Text, sqlStr, parms);
 
             return rslt == 0 ? false : true;
 
@@ -54,7 +54,7 @@ namespace Logistics.DAL.InfoManage
             parms[4].Value = insidePriceData.DeadweightPrice;
             parms[5].Value = insidePriceData.CubagePrice;
             parms[6].Value = insidePriceData.PKID;
-            int rslt = 0;
+            int rslt = OleDbHelper.ExecuteNonQuery(CommandType.Text, sqlStr, parms);
 
             return rslt == 0 ? false : true;
         }
@@ -69,7 +69,7 @@ namespace Logistics.DAL.InfoManage
 
             SqlParameter[] parms = {new SqlParameter("@PKID", SqlDbType.Int)};
             parms[0].Value = PKID;
-            int rslt = 0;
+            int rslt = OleDbHelper.ExecuteNonQuery(CommandType.Text, sqlStr, parms);
 
             return rslt == 0 ? false : true;
         }
