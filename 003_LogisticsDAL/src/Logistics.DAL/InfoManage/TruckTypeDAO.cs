@@ -21,7 +21,7 @@ namespace Logistics.DAL.InfoManage
         public bool Insert(TruckTypeEntity data)
         {
             ///新增型号
-            string sql = "insert into JB_车辆型号表(PKID,型号名称,状态) values (@Name,@State)";
+            string sql = "insert into JB_车辆型号表(型号名称,状态) values (@Name,@State)";
             ///参数
             SqlParameter[] parameters = 
             {
@@ -32,7 +32,7 @@ namespace Logistics.DAL.InfoManage
             parameters[0].Value = data.Name;
             parameters[1].Value = "正常";
             bool sign = true;
-            int temp = 0;
+            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
             if (temp == 0)
                 sign = false;
@@ -62,7 +62,7 @@ namespace Logistics.DAL.InfoManage
             parameters[0].Value = data.Name;
             parameters[1].Value = PKID;
             bool sign = true;
-            int temp = 0;
+            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
             if (temp == 0)
                 sign = false;
@@ -89,7 +89,7 @@ namespace Logistics.DAL.InfoManage
             ///参数赋值
             parameters[0].Value = PKID;
             bool sign = true;
-            int temp = 0;
+            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
             if (temp == 0)
                 sign = false;
