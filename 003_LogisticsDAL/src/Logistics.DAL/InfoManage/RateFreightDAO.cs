@@ -65,6 +65,7 @@ namespace Logistics.DAL.InfoManage
                 {
                     try
                     {
+                        OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
                         pkid = Convert.ToInt32(OleDbHelper.ExecuteScalar(CommandType.Text, sql_pkid));
                         ///指令确认
                         transaction.Commit();
@@ -107,6 +108,7 @@ namespace Logistics.DAL.InfoManage
             parameters[4].Value = rateFreight.TimeLimit;
             parameters[5].Value = rateFreight.UndertakeCorporation;
             parameters[6].Value = rateFreight.PKID;
+            OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
         }
 
         /// <summary>
@@ -137,6 +139,7 @@ namespace Logistics.DAL.InfoManage
                     try
                     {
                         ///传送值
+                        OleDbHelper.ExecuteNonQuery(CommandType.Text, details_sql, parameters);
                         OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters);
                         ///指令确认
                         transaction.Commit();
@@ -178,6 +181,7 @@ namespace Logistics.DAL.InfoManage
             parameters[2].Value = rateFreightDetails.Max;
             parameters[3].Value = rateFreightDetails.Min;
             parameters[4].Value = rateFreightDetails.Price;
+            OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
         }
 
         /// <summary>
@@ -206,7 +210,7 @@ namespace Logistics.DAL.InfoManage
             parameters[4].Value = rateFreightDetailsData.Price;
             parameters[5].Value = rateFreightDetailsData.PKID;
 
-            int temp = 0;
+            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
             if (temp == 0)
                 sign = false;
@@ -231,7 +235,7 @@ namespace Logistics.DAL.InfoManage
             parameters[0].Value = PKID;
 
             bool sign = true;
-            int temp = 0;
+            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
             if (temp == 0)
                 sign = false;
