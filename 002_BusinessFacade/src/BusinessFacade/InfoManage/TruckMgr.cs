@@ -80,6 +80,7 @@ namespace Logistics.BusinessFacade.InfoManage
         {
             TruckDAO truckDAO = new TruckDAO();
             SqlInjection(data);
+            data.PKID = PKID;
             try
             {
                 NHHelper.Instance.BeginTransaction();
