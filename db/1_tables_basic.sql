@@ -344,6 +344,10 @@ CREATE TABLE TB_Reg (
 -- transient object. All settings off; OnlineUserCount (licence) stays NULL.
 INSERT INTO SYS_GlobalSet DEFAULT VALUES;
 
+-- The driver post: a driver is a person whose post has PT_Type 'S' (EmployeeMgr's driver lists);
+-- PostMgr creates only type 'U' posts and keeps a post's type when it is modified.
+INSERT INTO JB_Post (PT_Name, PT_Type) VALUES ('司机', 'S');
+
 -- Code rows looked up by fixed code types (dbo.f_GetDecodeText(code, type), joins on dc_codetype).
 -- Flag types (AUT, LOU, YN, MSR) are coded '0'/'1', the text SQL Server gives a bit or int.
 -- The type the code writes as 'TS ' (trailing space) is stored as 'TS'; SQL Server's '=' ignores
