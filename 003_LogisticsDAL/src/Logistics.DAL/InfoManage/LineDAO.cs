@@ -22,7 +22,7 @@ namespace Logistics.DAL.InfoManage
 			parameters[2].Value = lineData.Distance;
             parameters[3].Value = lineData.TimeLimit;
 			
-			int i=0;
+			int i=OleDbHelper.ExecuteNonQuery(CommandType.Text, cmdText, parameters);
 			return i!=0;
 		}
 
@@ -41,7 +41,7 @@ namespace Logistics.DAL.InfoManage
             parameters[3].Value = lineData.TimeLimit;
 			parameters[4].Value = lineData.PKID;
 
-            int i=0;
+            int i=OleDbHelper.ExecuteNonQuery(CommandType.Text, cmdText, parameters);
             return i != 0;
         }
 
@@ -51,7 +51,7 @@ namespace Logistics.DAL.InfoManage
             SqlParameter[] parameters = {
 					new SqlParameter("@PKID", SqlDbType.Int)};
             parameters[0].Value = PKID;
-            int i=0;
+            int i=OleDbHelper.ExecuteNonQuery(CommandType.Text, cmdText, parameters);
             return i != 0;
         }
 
