@@ -51,9 +51,9 @@ namespace Logistics.BusinessFacade.InfoManage
                 {
                     //逻辑删除单项
                     data.DataState = "作废";
+                    dao.Update(data);
                 }
                 
-                dao.Update(data);
                 NHHelper.Instance.CommitTransaction();
             }
             catch (Exception ex)
