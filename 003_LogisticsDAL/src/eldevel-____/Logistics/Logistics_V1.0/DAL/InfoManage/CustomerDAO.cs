@@ -35,7 +35,7 @@ namespace Logistics.DAL.InfoManage
 
         public bool ExistCustomerName(string CustomerNO)
         {
-            string sqlexist = "select count(*) from JB_Customer where [客户编号]=@CustomerNO";
+            string sqlexist = "select count(*) from JB_Customer where [客户名称]=@CustomerNO";
             SqlParameter[] parms = { new SqlParameter("@CustomerNO", CustomerNO ?? "") };
             int isexist = int.Parse(OleDbHelper.ExecuteScalar(CommandType.Text, sqlexist, parms).ToString());
             return isexist > 0; 
