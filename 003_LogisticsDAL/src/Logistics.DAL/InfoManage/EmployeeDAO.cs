@@ -181,7 +181,7 @@ namespace Logistics.DAL.InfoManage
         /// <returns></returns>
         public IList<EmployeeEntity> ListOneDriver(string peName)
         {
-            string strSql = @" SELECT JB_Person.PE_Name,JB_Person.PKID ,JB_Post.PT_Name,JB_Person.PE_Mobile FROM JB_Person LEFT JOIN JB_Post ON PE_PostID=JB_Post.PT_PKID WHERE PT_Type='S' and JB_Person.PE_Name=:peName";
+            string strSql = @" SELECT JB_Person.* FROM JB_Person LEFT JOIN JB_Post ON PE_PostID=JB_Post.PT_PKID WHERE PT_Type='S' and JB_Person.PE_Name=:peName";
             ISQLQuery selectQuery = NHHelper.Instance.GetSession().CreateSQLQuery(strSql);
             selectQuery.SetParameter<string>("peName", peName ?? string.Empty);
             selectQuery.AddEntity(typeof(EmployeeEntity));
