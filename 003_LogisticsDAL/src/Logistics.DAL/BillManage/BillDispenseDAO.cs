@@ -33,7 +33,7 @@ namespace Logistics.DAL.BillManage
 			sqlParams[5].Value = billDispense.DrawTime;
 			sqlParams[6].Value = billDispense.DispenseMan;
 
-			int n = 0;
+			int n = OleDbHelper.ExecuteNonQuery(CommandType.Text, strSql, sqlParams);
 			return (n > 0) ? true : false;
 		}
 
@@ -60,7 +60,7 @@ namespace Logistics.DAL.BillManage
 			sqlParams[6].Value = billDispense.DispenseMan;
 			sqlParams[7].Value = billDispense.PKID;
 
-			int n = 0;
+			int n = OleDbHelper.ExecuteNonQuery(CommandType.Text, strSql, sqlParams);
 			return (n > 0) ? true : false;
 		}
 
@@ -73,7 +73,7 @@ namespace Logistics.DAL.BillManage
 								   };
 		sqlParams[0].Value = PKID;
 
-		int n = 0;
+		int n = OleDbHelper.ExecuteNonQuery(CommandType.Text, strSql, sqlParams);
 		return (n > 0) ? true : false;
 	}
 	#endregion
