@@ -532,7 +532,7 @@ namespace Logistics.DAL.TakeManage
 
             sql = @"SELECT count(PKID) num, sum(isnull(hy.代收货款,0)) AS 代收货款,sum(isnull(hy.代收手续费,0))AS 代收手续费,sum(isnull(hy.中转费,0)) AS 中转费,sum(isnull(hy.付回扣,0)) AS 付回扣,sum(isnull(hy.代收货款变更后金额,0))AS 代收货款变更后金额,sum(isnull(hy.送货费,0)) AS 送货费,sum(isnull(hy.运费,0)) AS 运费,sum(isnull(hy.保险费,0))AS 保险费,sum(isnull(hy.货物价值,0))AS 货物价值,sum(isnull(hy.代垫款合计,0))代垫款合计,sum(isnull(hy.代垫款手续费,0))AS 代垫款手续费,sum(isnull(hy.货到付款金额,0))AS 货到付款金额,sum(isnull(hy.加急费,0)) AS 加急费,sum(isnull(hy.已缴金额,0)) AS 已缴金额,sum(isnull(hy.实欠金额,0)) AS 实欠金额,sum(isnull(hy.应缴金额,0)) AS 应缴金额,sum(isnull(hy.件数,0)) as 件数 FROM 
 (
-	SELECT hy.数据状态,托运日期,hy.PKID,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额,sum(hyd.件数) 件数 FROM YS_FreightBill hy,YS_FreightBillDetail hyd WHERE hy.PKID=hyd.货运单PKID GROUP BY hy.数据状态,托运日期,hy.PKID,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额
+	SELECT hy.数据状态,托运日期,hy.PKID,货运单编号,发货客户,收货客户,carDriverPKID,LineTypeID,GoodsNO,ConsignCityID,InceptCityID,BillType,事件名称,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额,sum(hyd.件数) 件数 FROM YS_FreightBill hy,YS_FreightBillDetail hyd WHERE hy.PKID=hyd.货运单PKID GROUP BY hy.数据状态,托运日期,hy.PKID,货运单编号,发货客户,收货客户,carDriverPKID,LineTypeID,GoodsNO,ConsignCityID,InceptCityID,BillType,事件名称,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额
 ) AS hy
 WHERE (hy.数据状态<>'作废' OR hy.数据状态 IS NULL) and (托运日期 between @BeginDate and @EndDate) " + sql;
 
