@@ -646,7 +646,7 @@ WHERE (hy.数据状态<>'作废' OR hy.数据状态 IS NULL) and (托运日期 b
         /// <returns>如果可以删除,返回true,否则返回false</returns>
         public bool CanFreightBillDelete(long PKID)
         {
-            string strSql = "select count(*) as Count_ from YS_FreightBillEvent where 事件名称<>'待运' AND 货运单PKID=@PKID";
+            string strSql = "select count(*) as Count_ from YS_FreightBillEvent where 事件名称<>'001' AND 货运单PKID=@PKID";
             SqlParameter[] parameters = { new SqlParameter("@PKID", SqlDbType.Int) };
             parameters[0].Value = PKID;
             int count = System.Convert.ToInt32(OleDbHelper.ExecuteScalar(CommandType.Text, strSql,parameters));
