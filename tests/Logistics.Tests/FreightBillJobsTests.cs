@@ -3,11 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Logistics.BusinessFacade.Authority;
 using Logistics.BusinessFacade.BillManage;
 using Logistics.BusinessFacade.HuiDan;
 using Logistics.BusinessFacade.InfoManage;
 using Logistics.BusinessFacade.TakeManage;
 using Logistics.DAL;
+using Logistics.Model.Authority;
 using Logistics.Model.BillManage;
 using Logistics.Model.HuiDan;
 using Logistics.Model.InfoManage;
@@ -149,6 +151,15 @@ namespace Logistics.Tests
             FreightBillEntity b = Bill(from, other, "B", DateTime.Today.AddDays(-1), Goods("纸", 5));
             FreightBillEntity c = Bill(other, to, "C", DateTime.Today.AddDays(-30), Goods("纸", 7));
             DateTime begin = DateTime.Today.AddDays(-2), end = DateTime.Today;
+            foreach (string login in new[] { "au", "mo" })
+            {
+                EmployeeEntity e = new EmployeeEntity { Name = login + "名" + tag };
+                new EmployeeMgr().Insert(e);
+                new UserMgr().Insert(new UserEntity { UserID = login + tag, Password = "x", EmployeeID = e.PKID });
+            }
+            mgr.AuditBills(new List<string> { a.PKID.ToString() }, "au" + tag);
+            NHHelper.Instance.CloseSession();
+            mgr.Save(a, new FreightBillMsgSetEntity(), new ArrayList(), "mo" + tag);
 
             DataSet page = mgr.FindFreightBillByPage("", tag, "", "", "", "", "", "", "", "", begin, end, "", false, "", 20, 1);
             Assert.Equal(new[] { a.BillCode, b.BillCode }, Col(page, "货运单编号"));
@@ -156,6 +167,8 @@ namespace Logistics.Tests
             Assert.Equal(from.Name, ra["ConsignCityName"]);
             Assert.Equal(to.Name, ra["InceptCityName"]);
             Assert.Equal("已开票", ra["EventName"]);
+            Assert.Equal("mo名" + tag, ra["ModifyManName"]);
+            Assert.Equal("au名" + tag, ra["AuditManName"]);
             Assert.Equal("布" + tag + ",鞋", ra["GoodsName"]);
             Assert.Equal(5, Convert.ToInt32(ra["GoodsCount"]));
             Assert.Equal("现付", ra["PayMode"]);
