@@ -23,7 +23,7 @@ namespace Logistics.DAL.Drivers
         sqlParams[1].Value = data.Holder;
         sqlParams[2].Value = 0;
         sqlParams[3].Value = data.Memo;
-		int n=0;
+		int n=OleDbHelper.ExecuteNonQuery(CommandType.Text,strSql,sqlParams);
 		return (n>0)?true:false;
 
 
@@ -44,7 +44,7 @@ namespace Logistics.DAL.Drivers
             sqlParams[2].Value = data.Memo;
             sqlParams[3].Value =PKID;
 
-			int n=0;
+			int n=OleDbHelper.ExecuteNonQuery(CommandType.Text,strSql,sqlParams);
 			return (n>0)?true:false;
 
 		}
@@ -58,7 +58,7 @@ namespace Logistics.DAL.Drivers
 								   };
 		sqlParams[0].Value=PKID;
 
-		int n=0;
+		int n=OleDbHelper.ExecuteNonQuery(CommandType.Text,strSql,sqlParams);
 		return (n>0)?true:false;
 	}
 
