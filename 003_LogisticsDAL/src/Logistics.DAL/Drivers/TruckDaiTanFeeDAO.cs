@@ -41,7 +41,7 @@ namespace Logistics.DAL.Drivers
             par[10].Value = "正常";
             par[11].Value = data.Memo;
 
-            int rows = 0;
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, strSql, par);
 
             return rows != 0;
         }
@@ -79,7 +79,7 @@ namespace Logistics.DAL.Drivers
             par[11].Value = data.Memo;
             par[12].Value = PKID;
 
-            int rows = 0;
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, strSql, par);
             return rows != 0;
         }
 
@@ -93,7 +93,7 @@ namespace Logistics.DAL.Drivers
 
             par[0].Value ="作废";
             par[1].Value =PKID;
-            int rows = 0;
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, strSql, par);
 
             return rows != 0;
         }
