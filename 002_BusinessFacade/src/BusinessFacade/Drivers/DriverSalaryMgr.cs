@@ -57,7 +57,7 @@ namespace Logistics.BusinessFacade.Drivers
             DriverSalaryDAO driverSalaryDAO = new DriverSalaryDAO();
             SqlInjection(data);
 
-            using (SqlConnection conn = new SqlConnection(""))
+            using (SqlConnection conn = new SqlConnection(OleDbHelper.ConnectionStringOA))
             {
                 conn.Open();
                 using (SqlTransaction trans = conn.BeginTransaction())

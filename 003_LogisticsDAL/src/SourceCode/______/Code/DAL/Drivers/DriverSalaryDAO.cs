@@ -27,7 +27,7 @@ namespace Logistics.DAL.Drivers
 			
 			SqlParameter[] cmdParms = 
 						{ 
-						new SqlParameter("@DriverPercentID",SqlDbType.Int),
+						new SqlParameter("@SalaryPercentID",SqlDbType.Int),
 						new SqlParameter("@ManageFee",SqlDbType.Decimal),
 						new SqlParameter("@MainPercent",SqlDbType.Decimal),
 						new SqlParameter("@MainSalary",SqlDbType.Decimal),
@@ -73,7 +73,7 @@ namespace Logistics.DAL.Drivers
             cmdParms[18].Value = data.TotalBaoZhangOut;
             cmdParms[19].Value = data.TotalSalaryOut;
 
-			int effect = 0;
+			int effect = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, cmdParms);
 	 
 			return effect==0?false:true;
 		}
@@ -92,7 +92,7 @@ namespace Logistics.DAL.Drivers
 			string sql = @"update SJ_司机工资表 set 工资计算方案ID=@SalaryPercentID,管理费用=@ManageFee,主司机比例=@MainPercent,主司机工资=@MainSalary,副司机比例=@VicePercent,副司机工资=@ViceSalary,运输合同ID=@PactID,会计=@Accountant,结算日期=@JieSuanDate,操作员=@Operater,操作时间=@OperateDate,状态=@State,备注=@Memo,PactIds=@PactIds,PactNos=@PactNos,RelationPKID=@RelationPKID ,TotalIn=@TotalIn,TotalBaoZhangOut=@TotalBaoZhangOut,TotalSalaryOut=@TotalSalaryOut  where PKID = @PKID";
 			SqlParameter[] cmdParms = 
 						{ 
-						new SqlParameter("@DriverPercentID",SqlDbType.Int),
+						new SqlParameter("@SalaryPercentID",SqlDbType.Int),
 						new SqlParameter("@ManageFee",SqlDbType.Decimal),
 						new SqlParameter("@MainPercent",SqlDbType.Decimal),
 						new SqlParameter("@MainSalary",SqlDbType.Decimal),
@@ -135,7 +135,7 @@ namespace Logistics.DAL.Drivers
             cmdParms[17].Value = data.TotalBaoZhangOut;
             cmdParms[18].Value = data.TotalSalaryOut;
 			cmdParms[19].Value = PKID;
-			int effect = 0;
+			int effect = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, cmdParms);
 
 			return effect==0?false:true;
 		}
@@ -159,7 +159,7 @@ namespace Logistics.DAL.Drivers
 			cmdParms[0].Value = "作废";
 
 			cmdParms[1].Value = PKID;
-			int effect = 0;
+			int effect = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, cmdParms);
 
 			return effect==0?false:true;
 		}
