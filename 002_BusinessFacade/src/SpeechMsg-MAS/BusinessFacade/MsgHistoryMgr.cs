@@ -87,22 +87,22 @@ namespace Logistics.BusinessFacade.SpeechSMS
                     MsgHistoryEntity msgHistory = new MsgHistoryEntity();
                     if (msgType == "001")
                     {
-                        if (!Utility.StringHelper.IsValidMobile(freightBill.ConsignCustomerTel))
+                        if (!Utility.StringHelper.IsValidMobile(freightBill.ConsignMobile))
                         {
                             continue;
                         }
 
                         msgHistory.InceptPerson = freightBill.ConsignCustomerName;
-                        msgHistory.MobilePhone = freightBill.ConsignCustomerTel;
+                        msgHistory.MobilePhone = freightBill.ConsignMobile;
                     }
                     else if (msgType == "002")
                     {
-                        if (!Utility.StringHelper.IsValidMobile(freightBill.InceptCustomerTel))
+                        if (!Utility.StringHelper.IsValidMobile(freightBill.InceptCustomerMobile))
                         {
                             continue;
                         }
                         msgHistory.InceptPerson = freightBill.InceptCustomerName;
-                        msgHistory.MobilePhone = freightBill.InceptCustomerTel;
+                        msgHistory.MobilePhone = freightBill.InceptCustomerMobile;
                     }
 
                     
