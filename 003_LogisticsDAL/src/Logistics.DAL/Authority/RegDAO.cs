@@ -3,12 +3,13 @@ using System.Data;
 using System.Security.Cryptography;
 using System.Text;
 using Logistics.Model.Authority;
+using Logistics.Utility;
 
 namespace Logistics.DAL.Authority
 {
     /// <summary>
     /// 注册信息（TB_Reg，键为字符串）的数据访问。
-    /// 行 '注册码' 存放用户输入的注册码；'可用天数'、'注册开始日期' 由 RegMgr 读取并解密。
+    /// 行 '注册码' 存放用户输入的注册码；'可用天数'、'注册开始日期' 由软件商写入，RegMgr 读取并解密。
     /// 本类不生成任何注册码、密钥或加密值。
     /// </summary>
     public class RegDAO : NHDAO<RegEntity, string>
@@ -19,12 +20,48 @@ namespace Logistics.DAL.Authority
         private const string REG_CODE_ID = "注册码";
 
         /// <summary>
-        /// 是否已注册：存在非空的注册码行
+        /// 软件商写入的 '可用天数'、'注册开始日期' 行的键，及 RegMgr 解密它们所用的密钥
+        /// </summary>
+        private const string DAYS_ID = "可用天数";
+        private const string DATE_ID = "注册开始日期";
+        private const string REG_KEY = "CHANGEME";
+
+        /// <summary>
+        /// 是否已注册：存在非空的注册码行，且软件商的注册数据齐全有效——
+        /// '可用天数' 解密为正整数、'注册开始日期' 解密为日期（与 RegMgr 读取的一致）。
+        /// 只存了一个注册码（如错误的序列号）不算注册。
         /// </summary>
         public bool HasReged()
         {
             RegEntity entity = GetById(REG_CODE_ID);
-            return entity != null && !string.IsNullOrEmpty(entity.Value) && entity.Value.Trim().Length > 0;
+            if (entity == null || string.IsNullOrEmpty(entity.Value) || entity.Value.Trim().Length == 0)
+            {
+                return false;
+            }
+            try
+            {
+                return Convert.ToInt32(Decrypt(GetById(DAYS_ID))) > 0
+                    && Convert.ToDateTime(Decrypt(GetById(DATE_ID))) > DateTime.MinValue;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 用 RegMgr 的密钥解密一行注册数据；行不存在时抛出异常
+        /// </summary>
+        private static string Decrypt(RegEntity entity)
+        {
+            if (entity == null)
+            {
+                throw new InvalidOperationException("缺少注册数据");
+            }
+            EncryptionHelper helper = new EncryptionHelper();
+            helper.EncryptDecryptKey = REG_KEY;
+            helper.DecryptString = entity.Value;
+            return helper.DecryptDES();
         }
 
         /// <summary>
