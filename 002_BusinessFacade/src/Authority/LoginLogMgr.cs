@@ -11,7 +11,7 @@ namespace Logistics.BusinessFacade.Authority
 {
     public class LoginLogMgr
     {
-        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(GroupFunctionMgr));
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(LoginLogMgr));
 
         public void Save(LoginLogEntity entity)
         {
