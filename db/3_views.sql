@@ -16,10 +16,21 @@ LEFT JOIN JB_City AS C1 ON C1.PKID = FB.ConsignCityID
 LEFT JOIN JB_City AS C2 ON C2.PKID = FB.InceptCityID;
 
 -- The freight bills on each pact, one row per (pact, bill): a bill is on a pact when one of its goods
--- lines is in the pact's YS_PactDetail. PactPKID plus YS_FreightBill.* (PKID = the bill's PKID).
+-- lines is in the pact's YS_PactDetail. PactPKID plus the columns of YS_FreightBill (PKID = the bill's
+-- PKID), 取货方式 decoded (type SH: '自提'/'送货', as PactDAO.GetEndCityInPact compares it).
 -- PactDAO (fee summary, destination cities, line types, bills not yet unloaded).
 CREATE OR REPLACE VIEW V_FreightBillInPact AS
-SELECT PF.PactPKID, FB.*
+SELECT PF.PactPKID, FB.PKID, FB.货运单编号, FB.GoodsNO, FB.BillType, FB.发货客户编号, FB.发货客户,
+       FB.发货客户电话, FB.发货客户手机, FB.发货客户地址, FB.收货客户编号, FB.收货客户, FB.收货客户电话,
+       FB.收货客户手机, FB.收货客户地址, FB.托运日期, FB.ConsignCityID, FB.InceptCityID, FB.付款方式,
+       dbo.f_GetDecodeText(FB.取货方式, 'SH') AS 取货方式,
+       FB.运费, FB.保险费, FB.送货费, FB.中转费, FB.中转地, FB.TransferStyle, FB.付回扣, FB.HuiKouUnpaid_lr,
+       FB.代收货款, FB.HasDaiShouKuan, FB.代收手续费, FB.代收手续费率, FB.代收货款变更后金额, FB.是否有代垫款,
+       FB.代垫款合计, FB.代垫款手续费, FB.加急费, FB.货物价值, FB.货到付款金额, FB.应缴金额, FB.已缴金额,
+       FB.实欠金额, FB.是否提付欠账, FB.签单, FB.验货人, FB.IsTuiHuo, FB.是否结帐, FB.填票人, FB.填写日期,
+       FB.职员PKID, FB.carDriverPKID, FB.备注, FB.数据状态, FB.事件名称, FB.LineTypeID, FB.Operator,
+       FB.Audit_Lr, FB.AuditMan, FB.AuditDate, FB.ModifyMan, FB.ModifyDate, FB.AgentOperator, FB.TaxRate,
+       FB.Tax
 FROM (SELECT DISTINCT PD.货运回执单PKID AS PactPKID, FBD.货运单PKID AS FreightBillPKID
       FROM YS_PactDetail AS PD
       INNER JOIN YS_FreightBillDetail AS FBD ON FBD.PKID = PD.货运单详表PKID) AS PF
