@@ -26,7 +26,7 @@ DECLARE
     ['numeric', 'text', 'nt', '$1 %s public.tds_num($2)', '6'],
     ['boolean', 'integer', 'bi', '$1::integer %s $2', '2'],
     ['integer', 'boolean', 'ib', '$1 %s $2::integer', '2']];
-  i int; j int; fn text;
+  i int; j int; fn text; t text;
 BEGIN
   FOR j IN 1 .. array_length(pairs, 1) LOOP
     FOR i IN 1 .. pairs[j][5]::int LOOP
@@ -39,6 +39,15 @@ BEGIN
                        ops[i], pairs[j][1], pairs[j][2], fn);
       END IF;
     END LOOP;
+  END LOOP;
+  -- LIKE on a number compares its text (bigint/integer columns matched with '%' + @x + '%').
+  FOREACH t IN ARRAY ARRAY['bigint', 'integer'] LOOP
+    EXECUTE format('CREATE OR REPLACE FUNCTION public.tds_like_%s(%s, text) RETURNS boolean '
+                   'LANGUAGE sql IMMUTABLE AS %L', t, t, 'SELECT $1::text ~~ $2');
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '~~'
+                   AND oprleft = t::regtype AND oprright = 'text'::regtype) THEN
+      EXECUTE format('CREATE OPERATOR public.~~ (LEFTARG = %s, RIGHTARG = text, FUNCTION = public.tds_like_%s)', t, t);
+    END IF;
   END LOOP;
   -- '+' on strings is concatenation.
   IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+'
