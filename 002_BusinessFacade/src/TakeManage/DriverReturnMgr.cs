@@ -97,7 +97,7 @@ namespace Logistics.BusinessFacade.TakeManage
                
                 MsgHistoryMgr msgHistoryMgr = new MsgHistoryMgr();
                 string msgResult = "";
-                msgHistoryMgr.SendMsg(drInceptLogisticsCustomerPKIDs, userName, "001", out msgResult);
+                msgHistoryMgr.SendMsg(drInceptLogisticsCustomerPKIDs, userName, "002", out msgResult);
             }
             catch (Exception ex)
             {
@@ -126,6 +126,7 @@ namespace Logistics.BusinessFacade.TakeManage
             {
                 NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
+                return false;
             }
             return true;
         }
