@@ -154,10 +154,10 @@ namespace Logistics.Tests
             Assert.Equal("003", new PactMgr().GetPact(id).State);
             Assert.Equal(new[] { "004", "005", "004" }, new[] { plain, handedOn, quiet }.Select(x => new FreightBillMgr().GetFreightBill(x.PKID).CurrentEvent));
             string[] texted = APIClient.AcceptedMessages.Select(m => m.Mobile).ToArray();
-            Assert.Contains(plain.InceptCustomerTel, texted);
-            Assert.Contains(handedOn.InceptCustomerTel, texted);
-            Assert.DoesNotContain(quiet.InceptCustomerTel, texted);
-            Assert.DoesNotContain(plain.ConsignCustomerTel, texted);
+            Assert.Contains(plain.InceptCustomerMobile, texted);
+            Assert.Contains(handedOn.InceptCustomerMobile, texted);
+            Assert.DoesNotContain(quiet.InceptCustomerMobile, texted);
+            Assert.DoesNotContain(plain.ConsignMobile, texted);
 
             Assert.Equal(info.PKID, (long)mgr.FindReturnInfo("", "", pact.BillID, DateTime.Today, DateTime.Today).Tables[0].Rows.Cast<DataRow>().Single()["PKID"]);
             Assert.Equal(info.PKID, mgr.GetReturnInfo(id, b.Id).PKID);
@@ -281,9 +281,9 @@ namespace Logistics.Tests
             FreightBillEntity bill = new FreightBillEntity { ConsignCityID = from.Id, InceptCityID = to.Id, ConsignDate = DateTime.Today, RecordDate = DateTime.Now };
             bill.BillCode = mgr.GetFreightBillCode(from.Id.ToString(), to.Id.ToString()) + tag + random.Next(1000);
             bill.ConsignCustomerName = "发" + tag;
-            bill.ConsignCustomerTel = Mobile();
+            bill.ConsignMobile = Mobile();
             bill.InceptCustomerName = "收" + tag;
-            bill.InceptCustomerTel = Mobile();
+            bill.InceptCustomerMobile = Mobile();
             bill.PaymentMode = "001";
             bill.RetakeMode = retake;
             bill.TransferStyle = transferStyle;
