@@ -103,7 +103,7 @@ namespace Logistics.BusinessFacade.BalanceManage
             gatheringBalance.BalanceTime = DateTime.Now.Date;
             
             bool ok = false;
-            using(SqlConnection conn=new SqlConnection(""))
+            using(SqlConnection conn=new SqlConnection(Logistics.DAL.OleDbHelper.ConnectionStringOA))
             {
                 conn.Open();
                 using (SqlTransaction trans = conn.BeginTransaction())

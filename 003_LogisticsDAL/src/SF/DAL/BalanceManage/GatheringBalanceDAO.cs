@@ -48,7 +48,7 @@ namespace Logistics.DAL.BalanceManage
 				string TotalMessage  = bd.ConsignCustomerName + "：你所发货物（运单号" + bd.BillCode + "）已收取" + bd.InceptCustomerName + "货款" + gatheringBalanceData.AlreadyPayment +"元。" + "示例货运" ;
 			}
 
-			return true;
+			return OleDbHelper.ExecuteNonQuery(CommandType.Text, sqlString, sqlParam) > 0;
 		}
 
 		public bool Modify(GatheringBalanceEntity gatheringBalanceData)
