@@ -14,6 +14,8 @@ namespace Logistics.Model.BalanceManage
         private int _LDS_LineTypeID;
         private long _LDS_InceptCityID;
         private long _LDS_GroupCityID;
+        private long _LDS_ConsignCityID;
+        private long _LDS_FeeGetCityID;
         private string _LDS_PaymentMode_CD;
         private string _LDS_FormulaBehind;
         private string _LDS_FormulaDisplay;
@@ -53,6 +55,16 @@ namespace Logistics.Model.BalanceManage
         {
             get { return _LDS_GroupCityID; }
             set { _LDS_GroupCityID = value; }
+        }
+        public virtual long ConsignCityID
+        {
+            get { return _LDS_ConsignCityID; }
+            set { _LDS_ConsignCityID = value; }
+        }
+        public virtual long FeeGetCityID
+        {
+            get { return _LDS_FeeGetCityID; }
+            set { _LDS_FeeGetCityID = value; }
         }
         public virtual string FormulaBehind
         {
