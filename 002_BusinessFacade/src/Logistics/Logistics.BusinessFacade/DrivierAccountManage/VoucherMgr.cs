@@ -175,6 +175,7 @@ namespace Logistics.BusinessFacade.CostStatistc
                 {
                     message = "操作员已经结账，不能审核或者反审核!";
                     success = false;
+                    NHHelper.Instance.CommitTransaction();
                     return message;
                 }
                 if (!entity.Audit_lr)

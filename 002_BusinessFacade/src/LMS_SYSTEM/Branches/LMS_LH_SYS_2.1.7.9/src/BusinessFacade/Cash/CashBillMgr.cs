@@ -91,6 +91,7 @@ namespace Logistics.BusinessFacade.Cash
                 {
                     msg = "操作员已经结账，不能审核或者反审核!";
                     success = false;
+                    NHHelper.Instance.CommitTransaction();
                     return msg;
                 }
                 if (!entity.Auditing_Lr)
