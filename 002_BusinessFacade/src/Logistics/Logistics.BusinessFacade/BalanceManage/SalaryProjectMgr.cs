@@ -94,12 +94,14 @@ namespace Logistics.BusinessFacade.BalanceManage
             try
             {
                 SalaryProjectDAO dao = new SalaryProjectDAO();
+                NHHelper.Instance.BeginTransaction();
                 SalaryProjectEntity entity = dao.GetById(PKID);
                 if (entity != null)
                 {
                     entity.Formula = formula;
                 }
                 dao.Update(entity);
+                NHHelper.Instance.CommitTransaction();
             }
             catch (Exception ex)
             {
