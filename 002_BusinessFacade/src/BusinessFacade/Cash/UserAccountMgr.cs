@@ -152,6 +152,7 @@ namespace Logistics.BusinessFacade.Cash
             }
             catch (Exception ex)
             {
+                NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
                 throw;
             }
