@@ -276,20 +276,14 @@ namespace Logistics.Tests
             new GroupFunctionMgr().Insert(group, new ArrayList { f1 });
             EndRequest();
 
+            // Left loaded: unloading a domain while other tests run crashes Mono's domain unloader.
             AppDomain web = AppDomain.CreateDomain("login", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                LogonPage page = (LogonPage)web.CreateInstanceAndUnwrap(typeof(LogonPage).Assembly.FullName, typeof(LogonPage).FullName);
-                long pkid;
-                Assert.False(page.Logon(user.UserID, "wrong", out pkid));
-                Assert.Equal(0, pkid);
-                Assert.True(page.Logon(user.UserID, "secret", out pkid));
-                Assert.Equal(user.PKID, pkid);
-            }
-            finally
-            {
-                AppDomain.Unload(web);
-            }
+            LogonPage page = (LogonPage)web.CreateInstanceAndUnwrap(typeof(LogonPage).Assembly.FullName, typeof(LogonPage).FullName);
+            long pkid;
+            Assert.False(page.Logon(user.UserID, "wrong", out pkid));
+            Assert.Equal(0, pkid);
+            Assert.True(page.Logon(user.UserID, "secret", out pkid));
+            Assert.Equal(user.PKID, pkid);
 
             DataRow log = Rows(new LoginLogMgr().GetHistory("", "", user.UserID, DateTime.Today, DateTime.Today), "").Single();
             Assert.Equal("127.0.0.1", log["LL_IP"]);
