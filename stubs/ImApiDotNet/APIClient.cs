@@ -42,8 +42,7 @@ namespace ImApiDotNet
         /// </summary>
         public int init(string ip, string user, string password, string apiCode, string database)
         {
-            if (string.IsNullOrEmpty(ip) || ip.Trim().Length == 0
-                || string.IsNullOrEmpty(user) || user.Trim().Length == 0)
+            if (string.IsNullOrWhiteSpace(ip) || string.IsNullOrWhiteSpace(user))
             {
                 initialised = false;
                 return -1;
@@ -63,7 +62,7 @@ namespace ImApiDotNet
             {
                 return -2;
             }
-            if (string.IsNullOrEmpty(mobile) || mobile.Trim().Length == 0 || string.IsNullOrEmpty(content))
+            if (string.IsNullOrWhiteSpace(mobile) || string.IsNullOrEmpty(content))
             {
                 return -3;
             }

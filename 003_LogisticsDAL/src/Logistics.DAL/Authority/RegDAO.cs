@@ -34,7 +34,7 @@ namespace Logistics.DAL.Authority
         public bool HasReged()
         {
             RegEntity entity = GetById(REG_CODE_ID);
-            if (entity == null || string.IsNullOrEmpty(entity.Value) || entity.Value.Trim().Length == 0)
+            if (entity == null || string.IsNullOrWhiteSpace(entity.Value))
             {
                 return false;
             }
@@ -104,7 +104,7 @@ namespace Logistics.DAL.Authority
         /// <param name="sn">注册码</param>
         public void Reg(string sn)
         {
-            if (sn == null || sn.Trim().Length == 0)
+            if (string.IsNullOrWhiteSpace(sn))
             {
                 throw new ArgumentException("注册码不能为空", "sn");
             }

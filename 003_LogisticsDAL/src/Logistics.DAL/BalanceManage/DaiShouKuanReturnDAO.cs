@@ -106,7 +106,7 @@ namespace Logistics.DAL.BalanceManage
         private static string CityCondition(List<SqlParameter> parms, string idColumn, string nameColumn,
             string parmName, string city)
         {
-            if (StringHelper.IsNullOrEmpty(city) || city.Trim().Length == 0)
+            if (string.IsNullOrWhiteSpace(city))
             {
                 return "";
             }
