@@ -257,13 +257,14 @@ CREATE TABLE CB_UserAccountDetail (
     UAD_Remark varchar(200)
 );
 
--- account items; '100' = cash balance (现金余额), which UserAccountMgr.FindCurrenCash filters on
+-- account items; '001' = opening balance (期初余额), '100' = cash balance (现金余额), which UserAccountMgr.FindCurrenCash filters on
 CREATE TABLE CB_UserAccountProject (
     UAP_PKID varchar(10) PRIMARY KEY,
     UAP_Name varchar(50),
-    UAP_InOrOut varchar(10)              -- '收入' / '支出'; NULL for the balance row
+    UAP_InOrOut varchar(10)              -- '收入' / '支出'; NULL for the balance rows
 );
 
+INSERT INTO CB_UserAccountProject (UAP_PKID, UAP_Name, UAP_InOrOut) VALUES ('001', '期初余额', NULL);
 INSERT INTO CB_UserAccountProject (UAP_PKID, UAP_Name, UAP_InOrOut) VALUES ('100', '现金余额', NULL);
 
 ------------------------------------------------------------------------------

@@ -385,7 +385,7 @@ $$;
 
 -- Salary of each person in p_personids (comma list of JB_Person.PKID) for each salary item in use
 -- (FI_SalaryProject, SP_DateState), for the period [p_start, p_end] (its month: p_start's 'yyyy-MM').
--- An item with a formula (SP_FormulaTwo, else SP_Formula) is computed from it, rounded to cents; its
+-- An item with a formula (SP_Formula, else SP_FormulaTwo) is computed from it, rounded to cents; its
 -- formula may use the person's items above and the other salary items, written as [item PKID],
 -- [SP_Code] or [SP_Name] (PKID first, then the items above, then code and name, when they clash).
 -- Formulas are evaluated again until no value changes, so an item may use items listed after it;
@@ -410,7 +410,7 @@ DECLARE
     i integer;
 BEGIN
     SELECT array_agg(SP.PKID ORDER BY SP.SP_ListOrder, SP.PKID),
-           array_agg(COALESCE(NULLIF(btrim(SP.SP_FormulaTwo), ''), NULLIF(btrim(SP.SP_Formula), ''))
+           array_agg(COALESCE(NULLIF(btrim(SP.SP_Formula), ''), NULLIF(btrim(SP.SP_FormulaTwo), ''))
                      ORDER BY SP.SP_ListOrder, SP.PKID),
            array_agg(lower(btrim(SP.SP_Name)) ORDER BY SP.SP_ListOrder, SP.PKID),
            array_agg(lower(btrim(SP.SP_Code)) ORDER BY SP.SP_ListOrder, SP.PKID)

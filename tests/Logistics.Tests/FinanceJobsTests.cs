@@ -243,6 +243,7 @@ namespace Logistics.Tests
             Assert.False(mgr.GetEntity(first.Id).IsLastTime);
             Assert.Equal(2, mgr.Find(city.ToString(), "出纳" + t, Today, Today).Tables[0].Rows.Count);
             Assert.Equal(1150m, Rows(mgr.GetUADetail(first.Id), "UAP_PKID='100'")[0]["Jine"]);
+            Assert.Equal(1000m, Rows(mgr.GetUADetail(first.Id), "UAP_PKID='001'").Single()["Jine"]);
         }
 
         [Fact]
@@ -344,12 +345,16 @@ namespace Logistics.Tests
         {
             string t = Tag();
             SalaryProjectMgr mgr = new SalaryProjectMgr();
-            SalaryProjectEntity basic = Item("底薪" + t, "DX" + t, null, 901), meal = Item("餐补" + t, "CB" + t, "[天数]*10", 902);
+            SalaryProjectEntity basic = Item("底薪" + t, "DX" + t, null, 901), meal = Item("餐补" + t, "CB" + t, "100", 902);
+            meal.FormulaTwo = "100";
             mgr.Save(new ArrayList { basic, meal });
             Assert.Equal(new[] { basic.Id, meal.Id }, mgr.Find().Where(p => p.Name.EndsWith(t)).Select(p => p.Id));
 
-            mgr.UpdateFormula(meal.Id, "[天数]*12");
-            Assert.Equal("[天数]*12", mgr.GetAll().Tables[0].Select("PKID=" + meal.Id)[0]["SP_Formula"]);
+            // the changed formula is the one the salaries are computed with
+            mgr.UpdateFormula(meal.Id, "150");
+            Assert.Equal("150", mgr.GetAll().Tables[0].Select("PKID=" + meal.Id)[0]["SP_Formula"]);
+            long person = Person("员" + t, City("城" + t));
+            Assert.Equal(150m, new SalaryMgr().Calculate(person.ToString(), "2009-03", "").Tables[0].Rows[0][meal.Id.ToString()]);
 
             meal.ListOrder = 900;
             mgr.Save(new ArrayList { meal });

@@ -212,14 +212,25 @@ namespace Logistics.Tests
         }
 
         [Fact]
-        public void FreightBillQueryMgr_FindsBillsByCodeAndDate()
+        public void FreightBillQueryMgr_FindsBillsByCodeTruckAndDate()
         {
             CityEntity from = City("查", "CF"), to = City("询", "XF");
             FreightBillEntity a = Bill(from, to, "A", DateTime.Today, Goods("布", 1));
             Bill(from, to, "B", DateTime.Today.AddDays(-10), Goods("布", 1));
-            DataSet ds = new FreightBillQueryMgr().Find(tag, "", DateTime.Today.AddDays(-1), DateTime.Today);
-            Assert.Equal(new[] { a.BillCode }, Col(ds, "货运单编号"));
+            FreightBillEntity c = Bill(from, to, "C", DateTime.Today, Goods("布", 1));
+            TruckEntity truck = new TruckEntity { TruckNo = "浙A" + tag, State = "正常" };
+            new TruckMgr().Insert(truck);
+            PactMgr pm = new PactMgr();
+            DateTime now = DateTime.Now;
+            long pact = pm.Save(new PactEntity { BillID = "P" + tag, StartCityID = from.Id, EndCityID = to.Id, GoTime = now, ArriveTime = now, OperaterDate = now, TruckID = truck.PKID });
+            pm.AddCarryingGoods(new PactDetailEntity { ReturnReceiptPKID = pact, FreightBillDetailPKID = mgr.GetFreightBillDetails(a.PKID)[0].PKID, PieceNum = 1 }, pact, "002", "op");
+            NHHelper.Instance.CloseSession();
+
+            FreightBillQueryMgr query = new FreightBillQueryMgr();
+            DataSet ds = query.Find(tag, "", DateTime.Today.AddDays(-1), DateTime.Today);
+            Assert.Equal(new[] { a.BillCode, c.BillCode }, Col(ds, "货运单编号"));
             Assert.Equal(to.Name, ds.Tables[0].Rows[0]["InceptCityName"]);
+            Assert.Equal(new[] { a.BillCode }, Col(query.Find("", "浙A" + tag, DateTime.Today.AddDays(-1), DateTime.Today), "货运单编号"));
         }
 
         [Fact]

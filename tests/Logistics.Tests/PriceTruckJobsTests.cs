@@ -119,8 +119,8 @@ namespace Logistics.Tests
             Assert.Equal("100.00≤重量<1000.00", bands.Columns.Cast<DataColumn>().Single().ColumnName);
             Assert.Equal(1.1m, Convert.ToDecimal(bands.Rows[0][0]));
 
-            RateFreightEntity changed = new RateFreightEntity(customer, "北京" + tag, "大连", 800m, 30m, "甲运");
-            changed.PKID = a;
+            RateFreightEntity changed = mgr.GetRateFreight(a);
+            changed.Destination = "大连";
             mgr.Modify(changed);
             Assert.Equal("大连", mgr.GetRateFreight(a).Destination);
 
@@ -157,7 +157,7 @@ namespace Logistics.Tests
             NextRequest();
 
             Assert.Equal(2.8m, mgr.GetEntity(tea.Id).Price);
-            Assert.Equal(300m, mgr.GetGoodsPriceEntity(from.Id, to.Id, "瓷器", "体积").Price);
+            Assert.Equal(300m, mgr.GetGoodsPriceEntity(from.Id, to.Id, " 瓷器 ", " 体积 ").Price);
             Assert.Equal(tea.Id, mgr.GetGoodsPriceEntity(from.Id, to.Id, "茶叶", "").Id);
             Assert.Equal(0, mgr.GetGoodsPriceEntity(from.Id, to.Id, "茶叶", "体积").Id);
             Assert.Equal(0, mgr.GetGoodsPriceEntity(to.Id, from.Id, "茶叶", "重量").Id);

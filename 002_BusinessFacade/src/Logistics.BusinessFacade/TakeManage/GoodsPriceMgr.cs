@@ -25,11 +25,11 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public GoodsPriceEntity GetGoodsPriceEntity(long startCityId, long endCityId, string goodsName, string priceMode)
         {
-            GoodsPriceDAO goodsPriceDao = new GoodsPriceDAO();
-            IList<GoodsPriceEntity> GoodsPriceList = goodsPriceDao.GetGoodsPrice(startCityId, endCityId, goodsName, priceMode);
-
             goodsName = CleanString.CleanInput(goodsName, 50);
             priceMode = CleanString.CleanInput(priceMode, 50);
+
+            GoodsPriceDAO goodsPriceDao = new GoodsPriceDAO();
+            IList<GoodsPriceEntity> GoodsPriceList = goodsPriceDao.GetGoodsPrice(startCityId, endCityId, goodsName, priceMode);
 
             if (GoodsPriceList.Count > 0)
             {

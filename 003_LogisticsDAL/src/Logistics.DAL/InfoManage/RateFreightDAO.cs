@@ -354,7 +354,7 @@ namespace Logistics.DAL.InfoManage
             using (SqlDataReader sqlDataReader = OleDbHelper.ExecuteReader(CommandType.Text, sql, parameters))
             {
                 if (sqlDataReader.Read())
-                    rateFreight = new RateFreightEntity(sqlDataReader.GetInt32(0), sqlDataReader["起运地点"].ToString(), sqlDataReader["目的地点"].ToString(), Convert.ToDecimal(sqlDataReader["合同计价里程"]), Convert.ToDecimal(sqlDataReader["公路抵运时间"]), sqlDataReader["承运商"].ToString());
+                    rateFreight = new RateFreightEntity(PKID, sqlDataReader.GetInt32(0), sqlDataReader["起运地点"].ToString(), sqlDataReader["目的地点"].ToString(), Convert.ToDecimal(sqlDataReader["合同计价里程"]), Convert.ToDecimal(sqlDataReader["公路抵运时间"]), sqlDataReader["承运商"].ToString());
             }
             return rateFreight;
         }

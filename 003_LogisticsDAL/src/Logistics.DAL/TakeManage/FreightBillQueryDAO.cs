@@ -21,6 +21,11 @@ namespace Logistics.DAL.TakeManage
 				strSql=strSql+" and 货运单编号 like '%'+@BillID+'%'";
 				listParam.Add(new SqlParameter("@BillID",billID));
 			}
+			if(!StringHelper.IsNullOrEmpty(truckNO))
+			{
+				strSql=strSql+" and dbo.f_GetTrucks(PKID) like '%'+@TruckNO+'%'";
+				listParam.Add(new SqlParameter("@TruckNO",truckNO));
+			}
 
 			SqlParameter[] param ={
 			                      new SqlParameter("@BeginDate",SqlDbType.DateTime),
