@@ -601,8 +601,7 @@ LANGUAGE sql STABLE AS $$
                            ORDER BY UU.PKID LIMIT 1) AS PE ON true
     ), items AS (
         SELECT PR.login, CAST(CB.CB_InOutType AS varchar) AS uap_pkid,
-               CAST(COALESCE(UAP.UAP_Name, CASE WHEN CB.CB_InOutType = '001' THEN '期初余额' END,
-                             CB.CB_InOutType) AS varchar) AS uap_name,
+               CAST(COALESCE(UAP.UAP_Name, CB.CB_InOutType) AS varchar) AS uap_name,
                CAST(UAP.UAP_InOrOut AS varchar) AS uap_inorout,
                SUM(COALESCE(CB.CB_Jine, 0)) AS jine
         FROM period AS PR
@@ -615,8 +614,7 @@ LANGUAGE sql STABLE AS $$
         SELECT I.login, I.uap_pkid, I.uap_name, I.uap_inorout, I.jine FROM items AS I
         UNION ALL
         SELECT PR.login, CAST('100' AS varchar),
-               CAST(COALESCE((SELECT UAP.UAP_Name FROM CB_UserAccountProject AS UAP WHERE UAP.UAP_PKID = '100'),
-                             '现金余额') AS varchar),
+               CAST((SELECT UAP.UAP_Name FROM CB_UserAccountProject AS UAP WHERE UAP.UAP_PKID = '100') AS varchar),
                CAST(NULL AS varchar),
                PR.last_balance + COALESCE((SELECT SUM(CASE WHEN I.uap_inorout = '支出' THEN -I.jine ELSE I.jine END)
                                            FROM items AS I WHERE I.login = PR.login), 0)
