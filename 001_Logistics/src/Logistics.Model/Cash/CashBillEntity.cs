@@ -174,8 +174,6 @@ namespace Logistics.Model.Cash
 		{
 			if (entity == null)
 				return false;
-			if (!base.Equals(entity))
-				return false;
 			if (!Equals(_Id, entity._Id))
 				return false;
 			return true;
@@ -199,7 +197,7 @@ namespace Logistics.Model.Cash
 		/// <returns>A hash code representative of the identity of this instance.</returns>
 		public override int GetHashCode()
 		{
-			int result = base.GetHashCode();
+			int result = 0;
 			result = 29 * result + _Id.GetHashCode();
 			return result;
 		}

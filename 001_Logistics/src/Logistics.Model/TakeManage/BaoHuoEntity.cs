@@ -214,10 +214,7 @@ namespace Logistics.Model.TakeManage
         {
             if (entity == null) return false;
 
-            bool pass = base.Equals(entity);
-            if (!pass) return false;
-
-            pass = Object.Equals(_Id, entity._Id);
+            bool pass = Object.Equals(_Id, entity._Id);
             if (!pass) return false;
 
             return true;
@@ -231,7 +228,7 @@ namespace Logistics.Model.TakeManage
 
         public override int GetHashCode()
         {
-            int hashCode = base.GetHashCode();
+            int hashCode = 0;
 
             hashCode = 29 * hashCode + _Id.GetHashCode();
 

@@ -99,7 +99,7 @@ namespace Logistics.Model.InfoManage {
         /// <returns>A hash code representative of the identity of this instance.</returns>
         public override int GetHashCode()
 		{
-			int result = base.GetHashCode();
+			int result = 0;
 			result = 29 * result + _Id.GetHashCode();
 	    	return result;
 		}

@@ -173,7 +173,6 @@ namespace Logistics.Model.Drivers
         protected bool Equals(DriverPunishEntity entity)
         {
             if (entity == null) return false;
-            if (!base.Equals(entity)) return false;
             if (!object.Equals(this._Id, entity._Id)) return false;
 
             return true;
@@ -181,7 +180,7 @@ namespace Logistics.Model.Drivers
 
         public override int GetHashCode()
         {
-            int hashCode = base.GetHashCode();
+            int hashCode = 0;
             hashCode = 29 * hashCode + this._Id.GetHashCode();
 
             return hashCode;

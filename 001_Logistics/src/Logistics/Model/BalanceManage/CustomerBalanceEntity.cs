@@ -78,7 +78,6 @@ namespace Logistics.Model.BalanceManage
         protected bool Equals(CustomerBalanceEntity entity)
         {
             if (entity == null) return false;
-            if (!base.Equals(entity)) return false;
             if (!object.Equals(_Id, entity._Id)) return false;
             return true;
         }
@@ -92,7 +91,7 @@ namespace Logistics.Model.BalanceManage
 
         public override int GetHashCode()
         {
-            int result = base.GetHashCode();
+            int result = 0;
             result = 29 * result + _Id.GetHashCode();
             return result;
         }

@@ -44,7 +44,6 @@ namespace Logistics.Model.BalanceManage
         protected bool Equals(HuiKouBalanceDetailEntity entity)
         {
             if (entity == null) return false;
-            if (!base.Equals(entity)) return false;
             if (!object.Equals(_Id, entity._Id)) return false;
             return true;
         }
@@ -58,7 +57,7 @@ namespace Logistics.Model.BalanceManage
 
         public override int GetHashCode()
         {
-            int result = base.GetHashCode();
+            int result = 0;
             result = 29 * result + _Id.GetHashCode();
             return result;
         }

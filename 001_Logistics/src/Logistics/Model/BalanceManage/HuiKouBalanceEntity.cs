@@ -73,7 +73,6 @@ namespace Logistics.Model.BalanceManage
         protected bool Equals(HuiKouBalanceEntity entity)
         {
             if (entity == null) return false;
-            if (!base.Equals(entity)) return false;
             if (!object.Equals(_Id, entity._Id)) return false;
             return true;
         }
@@ -87,7 +86,7 @@ namespace Logistics.Model.BalanceManage
 
         public override int GetHashCode()
         {
-            int result = base.GetHashCode();
+            int result = 0;
             result = 29 * result + _Id.GetHashCode();
             return result;
         }

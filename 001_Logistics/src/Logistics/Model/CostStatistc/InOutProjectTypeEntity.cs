@@ -63,7 +63,7 @@ namespace Logistics.Model.CostStatistc
 
         public override int GetHashCode()
         {
-            int result = base.GetHashCode();
+            int result = 0;
             result = 29 * result + _Id.GetHashCode();
             return result;
         }

@@ -229,7 +229,6 @@ namespace Logistics.Model.Authority
 		protected bool Equals(GlobalSetEntity entity)
 		{
 			if (entity == null) return false;
-			if (!base.Equals(entity)) return false;
 			if (!(object.Equals(_Id, entity._Id))) return false;
 			return true;
 		}
@@ -246,7 +245,7 @@ namespace Logistics.Model.Authority
 
         public override int GetHashCode()
 		{
-            int hashCode = base.GetHashCode();
+            int hashCode = 0;
 			unchecked
 			{
 				hashCode = 29 * hashCode + _Id.GetHashCode();

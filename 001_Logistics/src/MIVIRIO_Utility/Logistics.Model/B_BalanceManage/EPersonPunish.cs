@@ -118,7 +118,6 @@ namespace Logistics.Model.BalanceManage
 		protected bool Equals(PersonPunishEntity entity)
 		{
 			if (entity == null) return false;
-			if (!base.Equals(entity)) return false;
 			if (!(object.Equals(_Id, entity._Id))) return false;
 			return true;
 		}
@@ -135,7 +134,7 @@ namespace Logistics.Model.BalanceManage
 
         public override int GetHashCode()
 		{
-            int hashCode = base.GetHashCode();
+            int hashCode = 0;
 			unchecked
 			{
 				hashCode = 29 * hashCode + _Id.GetHashCode();

@@ -489,7 +489,7 @@ namespace Logistics.Model.TakeManage
         }
         public override int GetHashCode()
         {
-            int hashCode = base.GetHashCode();
+            int hashCode = 0;
             unchecked
             {
                 hashCode = 29 * hashCode + _PKID.GetHashCode();

@@ -143,9 +143,6 @@ namespace Logistics.Model.BalanceManage
             if (entity == null)
                 return false;
 
-            if (!base.Equals(entity))
-                return false;
-
             if (!object.Equals(this._Id, entity._Id))
                 return false;
 
@@ -162,7 +159,7 @@ namespace Logistics.Model.BalanceManage
 
         public override int GetHashCode()
         {
-            int result = base.GetHashCode();
+            int result = 0;
 
             result = 29 * result + this._Id.GetHashCode();
 

@@ -190,7 +190,7 @@ namespace Logistics.Model.InfoManage
 
         public override int GetHashCode()
         {
-            int result = base.GetHashCode();
+            int result = 0;
             result = 29 * result + _PKID.GetHashCode();
             return result;
         }
