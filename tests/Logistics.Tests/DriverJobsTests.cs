@@ -159,6 +159,11 @@ namespace Logistics.Tests
             Assert.Equal("作废", mgr.FindById(saved.PKID).State);
             Assert.Empty(mgr.Find("沪B" + tag, "", DateTime.Today.ToString("yyyy-MM-dd"), DateTime.Today.ToString("yyyy-MM-dd")).Tables[0].Rows);
             Assert.False(mgr.Delete(-1));
+
+            // a report over no pacts fails at sharing the salary: nothing of it is kept
+            long empty = NewReport("");
+            Assert.False(mgr.Save(new DriverSalaryEntity { RelationPKID = empty.ToString(), BaoZhangID = (int)empty, MainDriverSalary = "300", JieSuanDate = DateTime.Today, OperaterDate = DateTime.Now }));
+            Assert.Null(mgr.FindByRelationPKId(empty.ToString()));
         }
 
         [Fact]

@@ -4,12 +4,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Logistics.BusinessFacade.Authority;
+using Logistics.BusinessFacade.BalanceManage;
 using Logistics.BusinessFacade.BillManage;
 using Logistics.BusinessFacade.HuiDan;
 using Logistics.BusinessFacade.InfoManage;
 using Logistics.BusinessFacade.TakeManage;
 using Logistics.DAL;
 using Logistics.Model.Authority;
+using Logistics.Model.BalanceManage;
 using Logistics.Model.BillManage;
 using Logistics.Model.HuiDan;
 using Logistics.Model.InfoManage;
@@ -92,6 +94,13 @@ namespace Logistics.Tests
 
             Assert.True(mgr.DeleteDetails(mgr.GetFreightBillDetails(a.PKID)[2].PKID));
             Assert.Equal(2, mgr.GetFreightBillDetails(a.PKID).Count);
+
+            // settled, then changed: the settlement is kept
+            new CustomerBalanceMgr().Save(new CustomerBalanceEntity { CityID = from.Id, GotDate = DateTime.Today, OperaterDate = DateTime.Now, DataState = "正常" },
+                new ArrayList { new CustomerBalanceDetailEntity { FreightBillPKID = b.PKID, GetMoney = 100m } });
+            NHHelper.Instance.CloseSession();
+            mgr.Save(b, new FreightBillMsgSetEntity(), new ArrayList(), "editor");
+            Assert.Equal("结帐", mgr.GetFreightBill(b.PKID).IfBalanced);
 
             mgr.Arrive(b.PKID, "arriver");
             Assert.Equal("004", mgr.GetFreightBill(b.PKID).CurrentEvent);
@@ -286,6 +295,7 @@ namespace Logistics.Tests
             IList<FreightBillDetailVO> lines = lu.FindFreightBill(from.Id.ToString(), "A" + tag, "", "", 0, out count);
             Assert.Equal(2, count);
             Assert.Equal(new[] { "布", "鞋" }, lines.Select(l => l.GoodsName).OrderBy(s => s, StringComparer.Ordinal));
+            Assert.ThrowsAny<Exception>(() => lu.Save(new List<FreightBillLoadUnloadEntity> { new FreightBillLoadUnloadEntity { Id = -1, FreightBillDetailPKID = goods[0].PKID } }));
         }
 
         [Fact]

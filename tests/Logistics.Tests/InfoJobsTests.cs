@@ -237,6 +237,7 @@ namespace Logistics.Tests
             mgr.Delete(a.PKID);
             Assert.Null(mgr.GetIndustryType(a.PKID));
             Assert.Equal(0, mgr.GetIndustryID(a.Name));
+            Assert.ThrowsAny<Exception>(() => mgr.Save(a)); // a change to a deleted type fails aloud
             Assert.Single(mgr.Find("医药" + tag).Tables[0].Rows);
         }
 
@@ -269,6 +270,7 @@ namespace Logistics.Tests
 
             mgr.Delete((int)a.PKID);
             Assert.Null(mgr.GetCustomerByPKID((int)a.PKID));
+            Assert.ThrowsAny<Exception>(() => mgr.Save(a));
             Assert.False(mgr.ExistCustomerName(a.CustomerName));
             Assert.Equal(0, mgr.GetCustomerID(a.CustomerName));
         }
@@ -316,6 +318,7 @@ namespace Logistics.Tests
 
             mgr.Delete(p1.PKID);
             Assert.Null(mgr.GetCustomerPact((int)c1.PKID));
+            Assert.ThrowsAny<Exception>(() => mgr.Save(p1));
             Assert.NotNull(mgr.GetCustomerPact((int)c2.PKID));
         }
 

@@ -71,6 +71,7 @@ namespace Logistics.Tests
             NHHelper.Instance.CloseSession();
             Assert.Equal("004", mgr.GetPact(pact.BillID).State);
             Assert.Equal(new[] { 5, 3, 4 }, Details(b1, b2).Select(d => d.Remainder));
+            Assert.ThrowsAny<Exception>(() => mgr.Delete(-1)); // no such pact: the delete fails aloud
         }
 
         [Fact]

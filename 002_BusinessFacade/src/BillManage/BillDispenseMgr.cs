@@ -14,15 +14,15 @@ namespace Logistics.BusinessFacade.BillManage
         public string Add(BillDispenseEntity billDispense)
         {
             BillDispenseDAO dao = new BillDispenseDAO();
+            billDispense.BillType = CleanString.CleanInput(billDispense.BillType, 100);
+            billDispense.BeginNumber = CleanString.CleanInput(billDispense.BeginNumber, 100);
+            billDispense.EndNumber = CleanString.CleanInput(billDispense.EndNumber, 100);
             //查询重复编号
             if (dao.CheckBill(billDispense.BeginNumber, billDispense.BillType))
                 return "单据开始编号已经存在。";
             else if (dao.CheckBill(billDispense.EndNumber, billDispense.BillType))
                 return "单据结束编号已经存在。";
 
-            billDispense.BillType = CleanString.CleanInput(billDispense.BillType, 100);
-            billDispense.BeginNumber = CleanString.CleanInput(billDispense.BeginNumber, 100);
-            billDispense.EndNumber = CleanString.CleanInput(billDispense.EndNumber, 100);
             billDispense.DrawMan = CleanString.CleanInput(billDispense.DrawMan, 100);
             billDispense.InceptDot = CleanString.CleanInput(billDispense.InceptDot, 100);
             billDispense.DispenseMan = CleanString.CleanInput(billDispense.DispenseMan, 100);

@@ -37,6 +37,7 @@ namespace Logistics.BusinessFacade.TakeManage
             {
                 NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
+                throw;
             }
         }
 

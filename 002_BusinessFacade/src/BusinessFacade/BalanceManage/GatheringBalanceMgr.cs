@@ -92,14 +92,14 @@ namespace Logistics.BusinessFacade.BalanceManage
             bool result = false;
 
             //如果新的已付款不等于旧的已付款,且收款不为0
-            if (Convert.ToDecimal("0" + gatheringBalance.AlreadyPayment) != alreadyPayment
+            if (StringHelper.ConvertToDecimal(gatheringBalance.AlreadyPayment) != alreadyPayment
                 && alreadyPayment != 0)
                 result = true; 
 
             gatheringBalance.ChangingPayment = changingPayment.ToString();
             gatheringBalance.AlreadyPayment = alreadyPayment.ToString();
-            gatheringBalance.AlreadyCommision = Convert.ToString(Convert.ToDecimal("0" + gatheringBalance.AlreadyCommision) + gathering);
-            gatheringBalance.AccountCommision = Convert.ToString(Convert.ToDecimal("0" + alreadyPayment) * Convert.ToDecimal("0" + gatheringBalance.CommisionRate) - Convert.ToDecimal("0" + gatheringBalance.AlreadyCommision));
+            gatheringBalance.AlreadyCommision = Convert.ToString(StringHelper.ConvertToDecimal(gatheringBalance.AlreadyCommision) + gathering);
+            gatheringBalance.AccountCommision = Convert.ToString(alreadyPayment * StringHelper.ConvertToDecimal(gatheringBalance.CommisionRate) - StringHelper.ConvertToDecimal(gatheringBalance.AlreadyCommision));
             gatheringBalance.BalanceTime = DateTime.Now.Date;
             
             bool ok = false;

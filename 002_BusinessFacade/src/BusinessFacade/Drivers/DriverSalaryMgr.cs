@@ -64,6 +64,7 @@ namespace Logistics.BusinessFacade.Drivers
                 { 
                     try
                     {
+                         NHHelper.Instance.BeginTransaction();
                          DriverSalaryEntity entity= driverSalaryDAO.FindByRelationPKId(data.RelationPKID);
                         
                          if (entity != null)
@@ -76,11 +77,13 @@ namespace Logistics.BusinessFacade.Drivers
                              driverSalaryDAO.Insert(data);
                          }
                          UpdatePactAvgDriverSalary(data, trans);
+                         NHHelper.Instance.CommitTransaction();
                          trans.Commit();
                          return true;
                    }
                    catch (Exception ex)
                    {
+                       NHHelper.Instance.RollbackTransaction();
                        trans.Rollback();
                        log.Error(ex);
                        return false;

@@ -30,7 +30,7 @@ namespace Logistics.BusinessFacade.InfoManage
             CustomerEntity customer = customerDAO.GetMaxPKIDCustomer();
 
             int customerNO = 0;
-            int beginNumIndex = 0, lenNum = 0;
+            int beginNumIndex = -1, lenNum = 0;
 
             try
             {
@@ -114,6 +114,7 @@ namespace Logistics.BusinessFacade.InfoManage
             {
                 NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
+                throw;
             }
         }
         #endregion

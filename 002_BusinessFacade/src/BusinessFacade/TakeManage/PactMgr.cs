@@ -174,6 +174,7 @@ namespace Logistics.BusinessFacade.TakeManage
             {
                 NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
+                throw;
             }
         }
 

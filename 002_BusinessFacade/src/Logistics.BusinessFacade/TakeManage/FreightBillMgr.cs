@@ -51,6 +51,7 @@ namespace Logistics.BusinessFacade.TakeManage
             {
                 Console.Write(ex.Message);
                 BillCode = ex.Message;
+                throw;
             }
             DateTime now = DateTime.Now;
             string TimeCode = null;
@@ -136,6 +137,7 @@ namespace Logistics.BusinessFacade.TakeManage
                     freightBill.AuditDate = fb.AuditDate;
                     freightBill.AuditMan = fb.AuditMan;
                     freightBill.CurrentEvent = fb.CurrentEvent;
+                    freightBill.IfBalanced = fb.IfBalanced;
                     freightBillDAO.Update(freightBill);
 
                     //更新消息开关表

@@ -35,6 +35,7 @@ namespace Logistics.BusinessFacade.InfoManage
             {
                 NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
+                throw;
             }
         }
 

@@ -99,8 +99,8 @@ namespace Logistics.BusinessFacade.BalanceManage
                 if (entity != null)
                 {
                     entity.Formula = formula;
+                    dao.Update(entity);
                 }
-                dao.Update(entity);
                 NHHelper.Instance.CommitTransaction();
             }
             catch (Exception ex)

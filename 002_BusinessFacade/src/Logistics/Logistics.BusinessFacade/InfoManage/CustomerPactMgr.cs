@@ -30,6 +30,7 @@ namespace Logistics.BusinessFacade.InfoManage
             {
                 NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
+                throw;
             }
         }
         public void Delete(int PKID)
