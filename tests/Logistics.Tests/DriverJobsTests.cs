@@ -134,13 +134,14 @@ namespace Logistics.Tests
             {
                 RelationPKID = report.ToString(), BaoZhangID = (int)report, DriverPercentID = "7", ManageFee = "10",
                 MainDriverRate = "0.1", MainDriverSalary = "300", ViceDriverRate = "0.05", ViceDriverSalary = "100",
-                Accountant = "会计", JieSuanDate = DateTime.Today, Operater = "op", OperaterDate = DateTime.Now, Memo = "m" + tag
+                Accountant = "会计", JieSuanDate = DateTime.Today, Operater = "op", OperaterDate = DateTime.Now, Memo = "m" + tag, TotalIn = "900"
             };
             Assert.True(mgr.Save(s));
             NextRequest();
             DriverSalaryEntity saved = mgr.FindByRelationPKId(report.ToString());
             Assert.Equal("7", saved.DriverPercentID);
             Assert.Equal("正常", saved.State);
+            Assert.Equal("900.00", saved.TotalIn);
             Assert.Equal(200m, new PactMgr().GetPact(p1).AvgDriverSalary);
             Assert.Equal(0, Count(mgr.NotDriverSalaryFind(), "司机报账ID=" + report));
             DataSet found = mgr.Find("沪B" + tag, "工资司机" + tag, DateTime.Today.ToString("yyyy-MM-dd"), DateTime.Today.ToString("yyyy-MM-dd"));

@@ -325,6 +325,7 @@ namespace Logistics.Tests
             bool ok;
             Assert.Equal("审核成功!", mgr.AuditUnAudit(v.Id, "审核人", out ok));
             Assert.Single(Rows(mgr.Find(city.ToString(), "", Today, Today, false, "1"), ""));
+            Assert.Single(Rows(mgr.Find(city.ToString(), "", Today, Today, false, "多选"), "")); // audited or not
             Assert.Equal("反审核成功!", mgr.AuditUnAudit(v.Id, "审核人", out ok));
 
             // once the operator has closed past the voucher, it is left as it is

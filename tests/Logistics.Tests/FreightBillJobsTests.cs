@@ -80,6 +80,7 @@ namespace Logistics.Tests
             NHHelper.Instance.CloseSession();
             a.ConsignCustomerName = "A改" + tag;
             a.GoodsNO = "G" + tag;
+            a.ActualArrearage = -20m; // overpaid
             goods[0].PieceNum = 4;
             mgr.Save(a, new FreightBillMsgSetEntity { InceptCustomer_Lr = 1 }, new ArrayList { goods[0], Goods("帽", 1) }, "editor");
             NHHelper.Instance.CloseSession();
@@ -88,6 +89,7 @@ namespace Logistics.Tests
             Assert.Equal(1, saved.Audit_Lr);
             Assert.Equal("auditor", saved.AuditMan);
             Assert.Equal("editor", saved.ModifyMan);
+            Assert.Equal(-20m, mgr.GetFreightBillEntity(a.PKID, 0).ActualArrearage);
             Assert.Equal(a.PKID, mgr.GetFreightBillGoods("G" + tag).PKID);
             Assert.Equal(new[] { 4, 2, 1 }, mgr.GetFreightBillDetails(a.PKID).Select(g => g.Remainder));
             Assert.Equal("帽", mgr.GetFreightBillDetail(mgr.GetFreightBillDetails(a.PKID)[2].PKID).GoodsName);
@@ -190,6 +192,7 @@ namespace Logistics.Tests
             DataSet total = mgr.FreightBillTotal("", tag, "", "", "", "", "", "", "", "", DateTime.Today.AddDays(-40), end, "", false, "");
             Assert.Equal(3, Convert.ToInt32(total.Tables[0].Rows[0]["num"]));
             Assert.Equal(17, Convert.ToInt32(total.Tables[0].Rows[0]["件数"]));
+            Assert.Equal(1, Convert.ToInt32(mgr.FreightBillTotal("", tag, "", "", "", "", "", "", "", "", DateTime.Today.AddDays(-40), end, "", false, "1").Tables[0].Rows[0]["num"])); // audited only
             total = mgr.FreightBillTotal("", tag, "", "", "", "", "", "", "", to.Id.ToString(), DateTime.Today.AddDays(-40), end, "", false, "");
             Assert.Equal(2, Convert.ToInt32(total.Tables[0].Rows[0]["num"]));
             Assert.Equal(200m, Convert.ToDecimal(total.Tables[0].Rows[0]["运费"]));

@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using ImApiDotNet;
 using Logistics.BusinessFacade.BalanceManage;
+using Logistics.BusinessFacade.Drivers;
 using Logistics.BusinessFacade.InfoManage;
 using Logistics.BusinessFacade.TakeManage;
 using Logistics.DAL;
@@ -195,6 +196,14 @@ namespace Logistics.Tests
             NHHelper.Instance.CloseSession();
             Assert.Equal("改" + tag, mgr.GetByPKID(note.Id).Remark);
             Assert.Equal(17m, mgr.GetDetailsByMainID(note.Id).Sum(d => d.ActTiFu));
+
+            // the driver took the money of a two-line bill on a pact: the pact counts it once
+            PactEntity pact;
+            FreightBillEntity b3 = Bill(a, b, "001", "", 0, 2, 1);
+            long pactId = LoadedPact(a, b, out pact, b3);
+            mgr.Save(new CustomerPickUpEntity { CityID = b.Id, PickUpDate = DateTime.Now, PickUpPerson = "司" + tag, PickUpPersonCard = "110", DataState = "正常", DriverGot_Lr = true },
+                new ArrayList { new CustomerPickUpDetailEntity { FreightBillPKID = b3.PKID, ActTiFu = 7m } });
+            Assert.Equal(7m, new DriverAccountMgr().GetSiJiShouXianSum(pactId.ToString()));
         }
 
         [Fact]

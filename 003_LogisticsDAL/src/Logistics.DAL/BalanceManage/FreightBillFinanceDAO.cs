@@ -31,7 +31,7 @@ namespace Logistics.DAL.BalanceManage
 
             SqlParameter[] parms = new SqlParameter[21];
             Params(parms, data);
-            int iResult = 0;
+            int iResult = OleDbHelper.ExecuteNonQuery(CommandType.Text, my_sql, parms);
 
             return iResult == 0 ? false : true;
         }
@@ -101,10 +101,10 @@ namespace Logistics.DAL.BalanceManage
 
             SqlParameter[] parms = new SqlParameter[22];
             Params(parms, data);
-            parms[21] = new SqlParameter("@dPKID", SqlDbType.Int);
+            parms[21] = new SqlParameter("@PKID", SqlDbType.Int);
             parms[21].Value = data.PKID;
 
-            int iResult = 0;
+            int iResult = OleDbHelper.ExecuteNonQuery(CommandType.Text, my_sql, parms);
 
             return iResult == 0 ? false : true;
         }

@@ -17,7 +17,7 @@ namespace Logistics.DAL.InfoManage
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize(true);
+            GC.SuppressFinalize(this);
         }
         #endregion
 
@@ -38,7 +38,7 @@ namespace Logistics.DAL.InfoManage
             int pkid = 0;
             ///sql。
             string sql = "Insert Into 运输费率主表(客户PKID,起运地点,目的地点,合同计价里程,公路抵运时间,承运商) values(@CustomerPKID,@Start,@Destination,@Distance,@TimeLimit,@UndertakeCorporation)";
-            string sql_pkid = "select max(PKID) as PKID from 运输费率主表";
+            string sql_pkid = "select @@IDENTITY as PKID";
             ///参数
             SqlParameter[] parameters = 
                 {
@@ -65,14 +65,17 @@ namespace Logistics.DAL.InfoManage
                 {
                     try
                     {
+                        NHHelper.Instance.BeginTransaction();
                         OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
                         pkid = Convert.ToInt32(OleDbHelper.ExecuteScalar(CommandType.Text, sql_pkid));
                         ///指令确认
+                        NHHelper.Instance.CommitTransaction();
                         transaction.Commit();
                     }
                     catch
                     {
                         ///出错回滚
+                        NHHelper.Instance.RollbackTransaction();
                         transaction.Rollback();
                         throw;
                     }
@@ -139,14 +142,17 @@ namespace Logistics.DAL.InfoManage
                     try
                     {
                         ///传送值
+                        NHHelper.Instance.BeginTransaction();
                         OleDbHelper.ExecuteNonQuery(CommandType.Text, details_sql, parameters);
                         OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters);
                         ///指令确认
+                        NHHelper.Instance.CommitTransaction();
                         transaction.Commit();
                     }
                     catch
                     {
                         ///出错回滚
+                        NHHelper.Instance.RollbackTransaction();
                         transaction.Rollback();
                         sign = false;
                         throw;

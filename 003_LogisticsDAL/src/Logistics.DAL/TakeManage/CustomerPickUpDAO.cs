@@ -63,14 +63,12 @@ namespace Logistics.DAL.TakeManage
         /// <returns></returns>
         public decimal GetSiJiShouXianSum(string pactIds) {
             string sql = @"SELECT ISNULL(SUM(ISNULL(CPD_ActTiFu,0))+SUM(ISNULL(CPD_ActDaiDianKuan,0))+SUM(ISNULL(CPD_ActDaiShouKuan,0)),0) " +
-            " FROM YS_CustomerPickUp CP,YS_CustomerPickUpDetail CPD, " +
-            " YS_Pact P,YS_PactDetail PD, " +
-            " YS_FreightBillDetail FBD,YS_FreightBill AS FB " +
+            " FROM YS_CustomerPickUp CP,YS_CustomerPickUpDetail CPD " +
             " Where CP.CP_PKID=CPD.CPD_CP_PKID " +
             " AND Cp_DriverGot_Lr=1" +
-            " AND CPD.CPD_FreightBillPKId=FB.PKID " +
-            " AND FB.PKID=FBD.货运单PKID " +
-            " AND P.PKID=PD.货运回执单PKID " +
+            " AND CPD.CPD_FreightBillPKId IN (SELECT FBD.货运单PKID FROM " +
+            " YS_Pact P,YS_PactDetail PD,YS_FreightBillDetail FBD " +
+            " Where P.PKID=PD.货运回执单PKID " +
             " AND PD.货运单详表PKID=FBD.PKID";
 
             string[] ids = pactIds.Split(',');
@@ -91,7 +89,7 @@ namespace Logistics.DAL.TakeManage
             {
                 id = "0";
             }
-            sql += " AND P.PKID IN(" + id + ")";
+            sql += " AND P.PKID IN(" + id + "))";
             string dec = string.Concat(OleDbHelper.ExecuteScalar(CommandType.Text, sql));
             decimal coinValue = new decimal(0);
             decimal.TryParse(dec, out coinValue);

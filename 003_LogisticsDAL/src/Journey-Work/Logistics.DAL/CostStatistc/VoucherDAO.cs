@@ -82,7 +82,7 @@ namespace Logistics.DAL.CostStatistc
                 strWhere = strWhere + " AND VO_BillCode like '%'+@billCode+'%'";
                 listParam.Add(new SqlParameter("@billCode", billCode));
             }
-            if (!StringHelper.IsNullOrEmpty(audited))
+            if (!StringHelper.IsNullOrEmpty(audited) && audited != "多选")
             {
                 strWhere = strWhere + " AND VO_Audit_lr=@audited";//多选
                 listParam.Add(new SqlParameter("@audited", audited));

@@ -448,7 +448,7 @@ namespace Logistics.DAL.TakeManage
             param[0].Value = IfReckoning;
             param[1].Value = returnBillID;
 
-            int result = 0;
+            int result = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, param);
             return result == 0 ? false : true;
         }
 
@@ -514,7 +514,7 @@ namespace Logistics.DAL.TakeManage
             }
             catch 
             {
-                return false;
+                throw;
             }
 
             

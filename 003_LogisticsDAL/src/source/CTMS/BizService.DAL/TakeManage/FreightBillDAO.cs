@@ -111,27 +111,27 @@ namespace Logistics.DAL.TakeManage
                 fbvo = new FreightBillVO();
                 fbvo.BillCode = ds.Tables[0].Rows[0]["货运单编号"].ToString();
                 fbvo.BillType = ds.Tables[0].Rows[0]["BillType"].ToString();
-                fbvo.Brokerage = decimal.Parse("0" + ds.Tables[0].Rows[0]["付回扣"].ToString());
-                fbvo.Carriage = decimal.Parse("0" + ds.Tables[0].Rows[0]["运费"].ToString());
+                fbvo.Brokerage = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["付回扣"].ToString());
+                fbvo.Carriage = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["运费"].ToString());
                 fbvo.ConsignCityName = ds.Tables[0].Rows[0]["ConsignCityName"].ToString();
                 fbvo.ConsignCustomerAddress = ds.Tables[0].Rows[0]["发货客户地址"].ToString();
                 fbvo.ConsignCustomerName = ds.Tables[0].Rows[0]["发货客户"].ToString();
                 fbvo.ConsignCustomerTel = ds.Tables[0].Rows[0]["发货客户电话"].ToString();
                 fbvo.ConsignDate = DateTime.Parse(ds.Tables[0].Rows[0]["托运日期"].ToString());
-                fbvo.DaiDianKuan = decimal.Parse("0" + ds.Tables[0].Rows[0]["代垫款合计"].ToString());
+                fbvo.DaiDianKuan = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["代垫款合计"].ToString());
                 fbvo.InceptCityName = ds.Tables[0].Rows[0]["InceptCityName"].ToString();
                 fbvo.InceptCustomerName = ds.Tables[0].Rows[0]["收货客户"].ToString();
                 fbvo.InceptCustomerTel = ds.Tables[0].Rows[0]["收货客户电话"].ToString();
                 fbvo.InceptCustomerAddress = ds.Tables[0].Rows[0]["收货客户地址"].ToString();
-                fbvo.AccountReceivable = decimal.Parse("0" + ds.Tables[0].Rows[0]["应缴金额"].ToString());
-                fbvo.ActualArrearage = decimal.Parse("0" + ds.Tables[0].Rows[0]["实欠金额"].ToString());
-                fbvo.AlreadyPayment = decimal.Parse("0" + ds.Tables[0].Rows[0]["已缴金额"].ToString());
-                fbvo.DaiShouKuan = decimal.Parse("0" + ds.Tables[0].Rows[0]["代收货款"].ToString());
-                fbvo.DeliverExpense = decimal.Parse("0" + ds.Tables[0].Rows[0]["送货费"].ToString());
-                fbvo.FreightValue = decimal.Parse("0" + ds.Tables[0].Rows[0]["货物价值"].ToString());
-                fbvo.HuoDaoPayment = decimal.Parse("0" + ds.Tables[0].Rows[0]["货到付款金额"].ToString());
-                fbvo.Insurance = decimal.Parse("0" + ds.Tables[0].Rows[0]["保险费"].ToString());
-                fbvo.JiaJiExpenses = decimal.Parse("0" + ds.Tables[0].Rows[0]["加急费"].ToString());
+                fbvo.AccountReceivable = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["应缴金额"].ToString());
+                fbvo.ActualArrearage = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["实欠金额"].ToString());
+                fbvo.AlreadyPayment = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["已缴金额"].ToString());
+                fbvo.DaiShouKuan = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["代收货款"].ToString());
+                fbvo.DeliverExpense = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["送货费"].ToString());
+                fbvo.FreightValue = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["货物价值"].ToString());
+                fbvo.HuoDaoPayment = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["货到付款金额"].ToString());
+                fbvo.Insurance = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["保险费"].ToString());
+                fbvo.JiaJiExpenses = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["加急费"].ToString());
                 fbvo.PaymentMode = ds.Tables[0].Rows[0]["PayMode"].ToString();
                 fbvo.RecordDate = DateTime.Parse(ds.Tables[0].Rows[0]["填写日期"].ToString());
                 fbvo.Recorder = ds.Tables[0].Rows[0]["填票人"].ToString();
@@ -140,7 +140,7 @@ namespace Logistics.DAL.TakeManage
                 fbvo.HasQianDan = ds.Tables[0].Rows[0]["签单"].ToString();
                 fbvo.Operator = ds.Tables[0].Rows[0]["Operator"].ToString();
                 fbvo.TransferDot = ds.Tables[0].Rows[0]["中转地"].ToString();
-                fbvo.TransferExpense = decimal.Parse("0" + ds.Tables[0].Rows[0]["中转费"].ToString());
+                fbvo.TransferExpense = StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["中转费"].ToString());
                 fbvo.TransferStyle = ds.Tables[0].Rows[0]["TransferStyle"].ToString();
                 string money = MoneyHelper.GetBig(StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["应缴金额"] + "")) + "整.  ￥:" + StringHelper.ConvertToDecimal(ds.Tables[0].Rows[0]["应缴金额"] + "");
                 fbvo.YanHuo = money;
@@ -521,6 +521,32 @@ namespace Logistics.DAL.TakeManage
                 conditionParameters.Add(new SqlParameter("@BillType", billType));
             }
 
+            if (onlyXianFuHuiDan)
+            {
+                sql += " and 付款方式 in ('001','004','005') AND (代收货款 is null OR 代收货款<0)";
+            }
+            if (!StringHelper.IsNullOrEmpty(audit_lr))
+            {
+                sql = sql + " AND Audit_Lr=@AuditLr";
+                conditionParameters.Add(new SqlParameter("@AuditLr", audit_lr));
+            }
+
+            //是否只查询是回单的单子
+            if (onlyHuiDan)
+            {
+                sql += " AND 签单='是'";
+                if (hasGetHuiDan == "是")
+                {
+                    //已取回单
+                    sql += " AND ISNULL((SELECT COUNT(*) FROM YS_HuiDanDeal WHERE HDD_FreightBillPKID=hy.PKID AND HDD_DealType='002'),0)>0";
+                }
+                else if (hasGetHuiDan == "否")
+                {
+                    //未取回单
+                    sql += " AND ISNULL((SELECT COUNT(*) FROM YS_HuiDanDeal WHERE HDD_FreightBillPKID=hy.PKID AND HDD_DealType='002'),0)=0";
+                }
+            }
+
             SqlParameter[] parameters = { new SqlParameter("@BeginDate", SqlDbType.DateTime), new SqlParameter("@EndDate", SqlDbType.DateTime) };
             parameters[0].Value = beginDate;
             parameters[1].Value = endDate;
@@ -532,7 +558,7 @@ namespace Logistics.DAL.TakeManage
 
             sql = @"SELECT count(PKID) num, sum(isnull(hy.代收货款,0)) AS 代收货款,sum(isnull(hy.代收手续费,0))AS 代收手续费,sum(isnull(hy.中转费,0)) AS 中转费,sum(isnull(hy.付回扣,0)) AS 付回扣,sum(isnull(hy.代收货款变更后金额,0))AS 代收货款变更后金额,sum(isnull(hy.送货费,0)) AS 送货费,sum(isnull(hy.运费,0)) AS 运费,sum(isnull(hy.保险费,0))AS 保险费,sum(isnull(hy.货物价值,0))AS 货物价值,sum(isnull(hy.代垫款合计,0))代垫款合计,sum(isnull(hy.代垫款手续费,0))AS 代垫款手续费,sum(isnull(hy.货到付款金额,0))AS 货到付款金额,sum(isnull(hy.加急费,0)) AS 加急费,sum(isnull(hy.已缴金额,0)) AS 已缴金额,sum(isnull(hy.实欠金额,0)) AS 实欠金额,sum(isnull(hy.应缴金额,0)) AS 应缴金额,sum(isnull(hy.件数,0)) as 件数 FROM 
 (
-	SELECT hy.数据状态,托运日期,hy.PKID,货运单编号,发货客户,收货客户,carDriverPKID,LineTypeID,GoodsNO,ConsignCityID,InceptCityID,BillType,事件名称,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额,sum(hyd.件数) 件数 FROM YS_FreightBill hy,YS_FreightBillDetail hyd WHERE hy.PKID=hyd.货运单PKID GROUP BY hy.数据状态,托运日期,hy.PKID,货运单编号,发货客户,收货客户,carDriverPKID,LineTypeID,GoodsNO,ConsignCityID,InceptCityID,BillType,事件名称,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额
+	SELECT hy.数据状态,托运日期,hy.PKID,货运单编号,发货客户,收货客户,carDriverPKID,LineTypeID,GoodsNO,ConsignCityID,InceptCityID,BillType,事件名称,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额,付款方式,Audit_Lr,签单,sum(hyd.件数) 件数 FROM YS_FreightBill hy,YS_FreightBillDetail hyd WHERE hy.PKID=hyd.货运单PKID GROUP BY hy.数据状态,托运日期,hy.PKID,货运单编号,发货客户,收货客户,carDriverPKID,LineTypeID,GoodsNO,ConsignCityID,InceptCityID,BillType,事件名称,hy.代收货款,hy.代收手续费,中转费,hy.付回扣,hy.代收货款变更后金额,hy.送货费,hy.运费,hy.保险费,hy.货物价值,hy.代垫款合计,hy.代垫款手续费,hy.货到付款金额,hy.加急费,hy.已缴金额,hy.实欠金额,hy.应缴金额,付款方式,Audit_Lr,签单
 ) AS hy
 WHERE (hy.数据状态<>'作废' OR hy.数据状态 IS NULL) and (托运日期 between @BeginDate and @EndDate) " + sql;
 

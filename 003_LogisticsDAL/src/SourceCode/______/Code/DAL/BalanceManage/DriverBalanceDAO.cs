@@ -69,6 +69,7 @@ namespace Logistics.DAL.BalanceManage
 
 			try
 			{
+                effect = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, cmdParms);
                 Object result = OleDbHelper.ExecuteScalar(CommandType.Text, sql1, cmdParms1);
 
                 if (Convert.ToInt32(result) > 0)
@@ -79,7 +80,7 @@ namespace Logistics.DAL.BalanceManage
 			}
 			catch
 			{
-				
+				throw;
 			}
 
 			return effect == 0 ? false : true;
@@ -141,6 +142,7 @@ namespace Logistics.DAL.BalanceManage
 
 			try
 			{
+                effect = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, cmdParms);
 			}
 			catch
 			{

@@ -268,6 +268,9 @@ namespace Logistics.DAL.Drivers
             data.PactIds = string.Concat(reader["PactIDs"]);
             data.PactNos = string.Concat(reader["PactNos"]);
             data.RelationPKID = string.Concat(reader["RelationPKID"]);
+            data.TotalIn = string.Concat(reader["TotalIn"]);
+            data.TotalBaoZhangOut = string.Concat(reader["TotalBaoZhangOut"]);
+            data.TotalSalaryOut = string.Concat(reader["TotalSalaryOut"]);
         }
         #endregion
 
