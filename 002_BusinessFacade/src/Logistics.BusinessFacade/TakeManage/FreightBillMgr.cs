@@ -50,7 +50,6 @@ namespace Logistics.BusinessFacade.TakeManage
             catch (Exception ex)
             {
                 Console.Write(ex.Message);
-                BillCode = ex.Message;
                 throw;
             }
             DateTime now = DateTime.Now;
