@@ -4,7 +4,7 @@ using Logistics.Utility;
 namespace Logistics.Model.Authority
 {
 
-    #region EGlobalSet
+    #region GlobalSetEntity
 
     [Serializable]
     public class GlobalSetEntity
@@ -224,7 +224,7 @@ namespace Logistics.Model.Authority
 		}
 		#endregion Model
 				
-		#region IEquatable<EGlobalSet>
+		#region IEquatable<GlobalSetEntity>
 		
 		protected bool Equals(GlobalSetEntity entity)
 		{
@@ -232,7 +232,7 @@ namespace Logistics.Model.Authority
 			if (!(object.Equals(_Id, entity._Id))) return false;
 			return true;
 		}
-		#endregion IEquatable<EGlobalSet>
+		#endregion IEquatable<GlobalSetEntity>
 
 		#region Object	Members
 
@@ -257,5 +257,5 @@ namespace Logistics.Model.Authority
 		
     }
 
-    #endregion EGlobalSet
+    #endregion GlobalSetEntity
 }

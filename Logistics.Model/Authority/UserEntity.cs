@@ -8,13 +8,10 @@ namespace Logistics.Model.Authority
         
         public long OnlineMinutes { get {
             if (!this._loginDateTime.HasValue) return 0;
-            long ticks = DateTime.Now.Ticks;
-            long localTicks = _loginDateTime.Value.Ticks;
-            long totalSeconds = (ticks - localTicks) / TimeSpan.TicksPerSecond;
-            return totalSeconds / 60;} }
+            return (DateTime.Now.Ticks - _loginDateTime.Value.Ticks) / TimeSpan.TicksPerMinute;} }
 
 
-        #region private fileds
+        #region private fields
         private long _PKID;
         private long _EmployeeID;
         private string _userID;

@@ -3,7 +3,7 @@ using System;
 namespace Logistics.Model.BalanceManage
 {
 
-    #region ECustomerBalanceDetail
+    #region CustomerBalanceDetailEntity
 
     [Serializable]
     public class CustomerBalanceDetailEntity
@@ -74,7 +74,7 @@ namespace Logistics.Model.BalanceManage
 		}
 		#endregion Model
 				
-		#region IEquatable<ECustomerBalanceDetail>
+		#region IEquatable<CustomerBalanceDetailEntity>
 		
 		protected bool Equals(CustomerBalanceDetailEntity entity)
 		{
@@ -82,7 +82,7 @@ namespace Logistics.Model.BalanceManage
 			if (!(object.Equals(_Id, entity._Id))) return false;
 			return true;
 		}
-		#endregion IEquatable<ECustomerBalanceDetail>
+		#endregion IEquatable<CustomerBalanceDetailEntity>
 
 		#region Object	Members
 
@@ -107,5 +107,5 @@ namespace Logistics.Model.BalanceManage
 		
     }
 
-    #endregion ECustomerBalanceDetail
+    #endregion CustomerBalanceDetailEntity
 }

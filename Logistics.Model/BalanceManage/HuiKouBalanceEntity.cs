@@ -68,7 +68,7 @@ namespace Logistics.Model.BalanceManage
         }
         #endregion
 
-        #region Rewrite the methods of the ' class: Object
+        #region Rewrite the methods of the class: Object
 
         protected bool Equals(HuiKouBalanceEntity entity)
         {

@@ -3,7 +3,7 @@ using System;
 namespace Logistics.Model.BalanceManage
 {
 
-    #region ELuoDiFeeRateSet
+    #region LuoDiFeeRateSetEntity
 
     [Serializable]
     public class LuoDiFeeRateSetEntity
@@ -115,5 +115,5 @@ namespace Logistics.Model.BalanceManage
 
     }
 
-    #endregion ELuoDiFeeRateSet
+    #endregion LuoDiFeeRateSetEntity
 }

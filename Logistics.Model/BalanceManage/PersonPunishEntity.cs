@@ -3,7 +3,7 @@ using System;
 namespace Logistics.Model.BalanceManage
 {
 
-    #region EPersonPunish
+    #region PersonPunishEntity
 
     [Serializable]
     public class PersonPunishEntity
@@ -113,7 +113,7 @@ namespace Logistics.Model.BalanceManage
 		}
 		#endregion Model
 				
-		#region IEquatable<EPersonPunish>
+		#region IEquatable<PersonPunishEntity>
 		
 		protected bool Equals(PersonPunishEntity entity)
 		{
@@ -121,7 +121,7 @@ namespace Logistics.Model.BalanceManage
 			if (!(object.Equals(_Id, entity._Id))) return false;
 			return true;
 		}
-		#endregion IEquatable<EPersonPunish>
+		#endregion IEquatable<PersonPunishEntity>
 
 		#region Object	Members
 
@@ -146,5 +146,5 @@ namespace Logistics.Model.BalanceManage
 		
     }
 
-    #endregion EPersonPunish
+    #endregion PersonPunishEntity
 }

@@ -45,7 +45,7 @@ namespace Logistics.Model.CostStatistc
         }
         #endregion
 
-        #region Rewrite the methods of the ' class: Object
+        #region Rewrite the methods of the class: Object
 
         protected bool Equals(InOutProjectTypeEntity entity)
         {

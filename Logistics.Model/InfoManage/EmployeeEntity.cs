@@ -25,7 +25,7 @@ namespace Logistics.Model.InfoManage
         private string _profession;
         private string _isWorking;
         private string _driverCard;
-        private bool _outDriverr_lr;
+        private bool _outDriver_Lr;
         private string _mobile;
         private string _xiaoLingTong;
         public string XiaoLingTong
@@ -47,8 +47,8 @@ namespace Logistics.Model.InfoManage
         }
         public bool OutDriver_Lr
         {
-            get { return _outDriverr_lr; }
-            set { _outDriverr_lr = value; }
+            get { return _outDriver_Lr; }
+            set { _outDriver_Lr = value; }
 
         }
         public string IsWorking
@@ -172,7 +172,7 @@ namespace Logistics.Model.InfoManage
         #endregion
 
 
-        #region Rewrite the methods of the ' class: Object
+        #region Rewrite the methods of the class: Object
 
         protected bool Equals(EmployeeEntity entity)
         {

@@ -27,7 +27,7 @@ namespace Logistics.Model.InfoManage
         private string _profession;
         private string _isWorking;
         private string _driverCard;
-        private bool _outDriverr_lr;
+        private bool _outDriver_Lr;
         private string _mobile;
         private string _xiaoLingTong;
         public string XiaoLingTong
@@ -59,8 +59,8 @@ namespace Logistics.Model.InfoManage
         }
         public bool OutDriver_Lr
         {
-            get { return _outDriverr_lr; }
-            set { _outDriverr_lr = value; }
+            get { return _outDriver_Lr; }
+            set { _outDriver_Lr = value; }
 
         }
         public string IsWorking
@@ -184,7 +184,7 @@ namespace Logistics.Model.InfoManage
         #endregion
 
 
-        #region Rewrite the methods of the ' class: Object
+        #region Rewrite the methods of the class: Object
 
         protected bool Equals(EmployeeVO entity)
         {

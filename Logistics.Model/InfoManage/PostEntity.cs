@@ -1,6 +1,6 @@
 namespace Logistics.Model.InfoManage
 {
-    #region EPost
+    #region PostEntity
 
     public class PostEntity
     {
@@ -53,5 +53,5 @@ namespace Logistics.Model.InfoManage
         #endregion Model
     }
 
-    #endregion EPost
+    #endregion PostEntity
 }
