@@ -177,15 +177,15 @@ namespace Logistics.BusinessFacade.Authority
         public bool Logon(string userID, string password,
             ref UserEntity userData, HttpRequest request)
         {
-            bool b = false;
+            bool loggedOn = false;
             try
             {
                 NHHelper.Instance.BeginTransaction();
                 UserDAO userDAO = new UserDAO();
                 userID = CleanString.CleanInput(userID, 100);
                 password = CleanString.CleanInput(password, 100);
-                b = userDAO.Logon(userID, password, ref userData);
-                if (b)//登录成功
+                loggedOn = userDAO.Logon(userID, password, ref userData);
+                if (loggedOn)//登录成功
                 {
                     //记录登录日志
                     LoginLogDAO dao = new LoginLogDAO();
@@ -209,7 +209,7 @@ namespace Logistics.BusinessFacade.Authority
                 NHHelper.Instance.RollbackTransaction();
                 log.Error(ex);
             }
-            return b;
+            return loggedOn;
         }
 
         public IList<FunctionEntity> GetFunctionByUserName(string userName)

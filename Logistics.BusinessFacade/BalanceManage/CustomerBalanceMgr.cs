@@ -32,10 +32,8 @@ namespace Logistics.BusinessFacade.BalanceManage
         public Logistics.Model.BalanceManage.CustomerBalanceEntity GetByPKID(long PKID)
         {
             CustomerBalanceDAO customerBalanceDAO = new CustomerBalanceDAO();
-            
-            Logistics.Model.BalanceManage.CustomerBalanceEntity entity = customerBalanceDAO.GetById(PKID);
 
-            return entity;
+            return customerBalanceDAO.GetById(PKID);
         }
 
         /// <summary>
@@ -46,8 +44,7 @@ namespace Logistics.BusinessFacade.BalanceManage
         public IList<Logistics.Model.BalanceManage.CustomerBalanceDetailEntity> GetDetailsByMainID(long PKID)
         {
             CustomerBalanceDetailDAO detailDAO = new CustomerBalanceDetailDAO();
-            IList<Logistics.Model.BalanceManage.CustomerBalanceDetailEntity> details = detailDAO.GetByMainID(PKID);
-            return details;
+            return detailDAO.GetByMainID(PKID);
         }
 
         /// <summary>

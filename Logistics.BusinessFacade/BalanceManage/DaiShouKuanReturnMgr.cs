@@ -45,13 +45,13 @@ namespace Logistics.BusinessFacade.BalanceManage
         public DataSet GetUnReturned(string billID, string consignmentCustomerName, string inceptCustomerName,
             string sectionStart, string terminus, DateTime beginDate, DateTime endDate)
         {
-            DaiShouKuanReturnDAO m_DaiShouKuanReturnDAO = new DaiShouKuanReturnDAO();
+            DaiShouKuanReturnDAO dao = new DaiShouKuanReturnDAO();
 
             billID = CleanString.CleanInput(billID, 100);
             consignmentCustomerName = CleanString.CleanInput(consignmentCustomerName, 100);
             inceptCustomerName = CleanString.CleanInput(inceptCustomerName, 100);
 
-            return m_DaiShouKuanReturnDAO.GetUnReturned(billID, consignmentCustomerName, inceptCustomerName,
+            return dao.GetUnReturned(billID, consignmentCustomerName, inceptCustomerName,
             sectionStart, terminus, beginDate, endDate);
         }
 
@@ -63,13 +63,13 @@ namespace Logistics.BusinessFacade.BalanceManage
         public DataSet GetHistory(string billID, string consignmentCustomerName, string inceptCustomerName,
             string sectionStart, string terminus, DateTime beginDate, DateTime endDate)
         {
-            DaiShouKuanReturnDAO m_DaiShouKuanReturnDAO = new DaiShouKuanReturnDAO();
+            DaiShouKuanReturnDAO dao = new DaiShouKuanReturnDAO();
             billID = CleanString.CleanInput(billID, 100);   
             consignmentCustomerName = CleanString.CleanInput(consignmentCustomerName, 100);   
             inceptCustomerName = CleanString.CleanInput(inceptCustomerName, 100);   
 
 
-            return m_DaiShouKuanReturnDAO.GetHistory(billID, consignmentCustomerName, inceptCustomerName,
+            return dao.GetHistory(billID, consignmentCustomerName, inceptCustomerName,
              sectionStart, terminus, beginDate, endDate);
         }      
 

@@ -16,15 +16,15 @@ namespace Logistics.BusinessFacade.BalanceManage
         {
             try
             {
-                PersonJieKuanDAO p = new PersonJieKuanDAO();
+                PersonJieKuanDAO dao = new PersonJieKuanDAO();
                 NHHelper.Instance.BeginTransaction();
                 if (entity.Id == 0)
                 {
-                    p.Save(entity);
+                    dao.Save(entity);
                 }
                 else
                 {
-                    p.Update(entity);
+                    dao.Update(entity);
                 }
 
                 NHHelper.Instance.CommitTransaction();
@@ -41,12 +41,12 @@ namespace Logistics.BusinessFacade.BalanceManage
         {
             try
             {
-                PersonJieKuanDAO p = new PersonJieKuanDAO();
-                PersonJieKuanEntity person = new PersonJieKuanEntity();
+                PersonJieKuanDAO dao = new PersonJieKuanDAO();
+                PersonJieKuanEntity entity = new PersonJieKuanEntity();
                 NHHelper.Instance.BeginTransaction();
 
-                person = p.GetById(PKID);
-                p.Delete(person);
+                entity = dao.GetById(PKID);
+                dao.Delete(entity);
 
                 NHHelper.Instance.CommitTransaction();
             }
@@ -60,9 +60,9 @@ namespace Logistics.BusinessFacade.BalanceManage
 
         public PersonJieKuanEntity GetById(long PKID)
         {
-            PersonJieKuanDAO p = new PersonJieKuanDAO();
+            PersonJieKuanDAO dao = new PersonJieKuanDAO();
 
-            return p.GetById(PKID);
+            return dao.GetById(PKID);
         }
 
         public System.Data.DataSet FindHistroy(System.DateTime startDate, System.DateTime endDate, string personName)

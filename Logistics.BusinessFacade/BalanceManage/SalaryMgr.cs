@@ -204,17 +204,17 @@ namespace Logistics.BusinessFacade.BalanceManage
                 month = DateTime.Now.Year + "-" + DateTimeHelper.Get2BitMonth(DateTime.Now.Month);
             }
 
-            long tmpInt = 0;
+            long cityPKID = 0;
 
             SalaryDAO dao = new SalaryDAO();
 
             DataSet ds = new DataSet();
             try
             {
-                long.TryParse(cityId, out tmpInt);
+                long.TryParse(cityId, out cityPKID);
 
-                ds = dao.GetByMonthAndCity(month, tmpInt);
-                this.ProcessSalaryDs(month, tmpInt, ds);
+                ds = dao.GetByMonthAndCity(month, cityPKID);
+                this.ProcessSalaryDs(month, cityPKID, ds);
             }
             catch (Exception ex)
             {
@@ -412,17 +412,17 @@ namespace Logistics.BusinessFacade.BalanceManage
                 month = DateTime.Now.Year + "-" + DateTimeHelper.Get2BitMonth(DateTime.Now.Month);
             }
 
-            long tmpInt = 0;
+            long cityPKID = 0;
 
             SalaryDAO dao = new SalaryDAO();
 
             DataSet ds = new DataSet();
             try
             {
-                long.TryParse(cityId, out tmpInt);
+                long.TryParse(cityId, out cityPKID);
 
-                ds = dao.GetByMonthAndCity(month, tmpInt);
-                this.ProcessSalaryDs(month, tmpInt, ds);
+                ds = dao.GetByMonthAndCity(month, cityPKID);
+                this.ProcessSalaryDs(month, cityPKID, ds);
                 ds.Tables[0].AcceptChanges();
             }
             catch (Exception ex)

@@ -110,9 +110,7 @@ namespace Logistics.BusinessFacade.Cash
         {
             UserAccountDAO dao = new UserAccountDAO();
 
-            UserAccountEntity entity = dao.GetById(pkid);
-
-            return entity;
+            return dao.GetById(pkid);
         }
 
         public DataSet GetUADetail(long pkid)

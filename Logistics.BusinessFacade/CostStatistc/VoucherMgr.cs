@@ -14,7 +14,7 @@ namespace Logistics.BusinessFacade.CostStatistc
 {
     public class VoucherMgr
     {
-        private ILog log = log4net.LogManager.GetLogger(typeof(InOutProjectTypeMgr));
+        private ILog log = log4net.LogManager.GetLogger(typeof(VoucherMgr));
 
         private void SqlInjectionDetail(VoucherDetailEntity detailEntity)
         { 

@@ -24,8 +24,7 @@ namespace Logistics.BusinessFacade.Drivers
         public decimal GetSiJiShouXianSum(string pactIds)
         {
             CustomerPickUpDAO dao = new CustomerPickUpDAO();
-            decimal sum = dao.GetSiJiShouXianSum(pactIds);
-            return sum;
+            return dao.GetSiJiShouXianSum(pactIds);
         }
 
         /// <summary>
@@ -174,7 +173,7 @@ namespace Logistics.BusinessFacade.Drivers
             PactDAO pactDao = new PactDAO();
             try
             {
-                long orderId = 0;
+                long pactId = 0;
                 NHHelper.Instance.BeginTransaction();
 
                 SqlInjection(data);
@@ -203,7 +202,7 @@ namespace Logistics.BusinessFacade.Drivers
                     {
                         continue;
                     }
-                    if (!long.TryParse(s, out orderId))
+                    if (!long.TryParse(s, out pactId))
                     {
                         continue;
                     }
@@ -267,15 +266,15 @@ namespace Logistics.BusinessFacade.Drivers
         /// <summary>
         /// 删除司机账户的工资扣除清单
         /// </summary>
-        /// <param name="tmpLong"></param>
-        public void DeleteSalaryEntity(long tmpLong)
+        /// <param name="PKID"></param>
+        public void DeleteSalaryEntity(long PKID)
         {
             DriverAccountSalaryDAO dao = new DriverAccountSalaryDAO();
             DriverAccountSalaryEntity entity = new DriverAccountSalaryEntity();
             try
             {
                 NHHelper.Instance.BeginTransaction();
-                entity = dao.GetById(tmpLong);
+                entity = dao.GetById(PKID);
                 if (entity != null)
                     dao.Delete(entity);
                 NHHelper.Instance.CommitTransaction();

@@ -122,10 +122,8 @@ namespace Logistics.BusinessFacade.Drivers
         /// <returns>司机工资实体</returns>
         public DriverSalaryEntity FindByRelationPKId(string relationPKID)
         {
-            DriverSalaryEntity data = null;
             DriverSalaryDAO driverSalaryDAO = new DriverSalaryDAO();
-            data = driverSalaryDAO.FindByRelationPKId(relationPKID);
-            return data;
+            return driverSalaryDAO.FindByRelationPKId(relationPKID);
         }
         #endregion         
 
@@ -220,8 +218,8 @@ namespace Logistics.BusinessFacade.Drivers
         /// <returns>外输费用</returns>
         public decimal GetTotalOutForDriverSalary(int BaoZhangID)
         {
-            DriverAccountDetailDAO driverSalaryDAO = new DriverAccountDetailDAO();
-            return driverSalaryDAO.GetTotalOutForDriverSalary( BaoZhangID );
+            DriverAccountDetailDAO driverAccountDetailDAO = new DriverAccountDetailDAO();
+            return driverAccountDetailDAO.GetTotalOutForDriverSalary( BaoZhangID );
         }
         #endregion
 

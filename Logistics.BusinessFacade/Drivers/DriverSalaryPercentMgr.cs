@@ -22,13 +22,13 @@ namespace Logistics.BusinessFacade.Drivers
         /// <param name="PKID"></param>
         public void Delete(long PKID)
         {
-            DriverSalaryPercentDAO disp = new DriverSalaryPercentDAO();
+            DriverSalaryPercentDAO dao = new DriverSalaryPercentDAO();
             try
             {
                 NHHelper.Instance.BeginTransaction();
                 DriverSalaryPercentEntity toDel = new DriverSalaryPercentEntity();
                 toDel.Id= PKID;
-                disp.Delete(toDel);
+                dao.Delete(toDel);
                 NHHelper.Instance.CommitTransaction();
             }
             catch (Exception ex)
@@ -45,7 +45,7 @@ namespace Logistics.BusinessFacade.Drivers
 
         public void Save(ArrayList list)
         {
-            DriverSalaryPercentDAO disp = new DriverSalaryPercentDAO();
+            DriverSalaryPercentDAO dao = new DriverSalaryPercentDAO();
             try
             {
                 NHHelper.Instance.BeginTransaction();
@@ -55,11 +55,11 @@ namespace Logistics.BusinessFacade.Drivers
                     SqlInjection(mod);
                     if (mod.Id == 0)//new
                     {
-                        disp.Save(mod);
+                        dao.Save(mod);
                     }
                     else //modify
                     {
-                        disp.Update(mod);
+                        dao.Update(mod);
                     }
                 }
                 NHHelper.Instance.CommitTransaction();
@@ -89,21 +89,21 @@ namespace Logistics.BusinessFacade.Drivers
         /// <returns></returns>
         public DataSet Find()
         {
-            DriverSalaryPercentDAO disp = new DriverSalaryPercentDAO();
-            return disp.Find();
+            DriverSalaryPercentDAO dao = new DriverSalaryPercentDAO();
+            return dao.Find();
         }
 
         public IList<DriverSalaryPercentEntity> List()
         {
-            DriverSalaryPercentDAO disp = new DriverSalaryPercentDAO();
-            return disp.GetAll();
+            DriverSalaryPercentDAO dao = new DriverSalaryPercentDAO();
+            return dao.GetAll();
         }
 
 
-        public DriverSalaryPercentEntity GetById(long tmpLong)
+        public DriverSalaryPercentEntity GetById(long PKID)
         {
-            DriverSalaryPercentDAO disp = new DriverSalaryPercentDAO();
-            return disp.GetById(tmpLong);
+            DriverSalaryPercentDAO dao = new DriverSalaryPercentDAO();
+            return dao.GetById(PKID);
         }
         
     }

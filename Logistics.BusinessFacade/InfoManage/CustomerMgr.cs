@@ -47,8 +47,7 @@ namespace Logistics.BusinessFacade.InfoManage
                 string beginStr = customer.CustomerID.Substring(0, beginNumIndex + 1);
                 customerNO = Convert.ToInt32(customer.CustomerID.Substring(beginNumIndex + 1));
                 customerNO++;
-                string customerID =  beginStr + customerNO.ToString().PadLeft(lenNum, '0');
-                return customerID;
+                return beginStr + customerNO.ToString().PadLeft(lenNum, '0');
             }
             catch (Exception ex)
             {
@@ -60,22 +59,22 @@ namespace Logistics.BusinessFacade.InfoManage
         #endregion    
 
         #region 是否存在客户名称
-        #region public bool ExistCustomerName( string CustomerNO )
+        #region public bool ExistCustomerName( string customerName )
         /// <summary>
         /// 是否存在客户姓名
         /// </summary>
-        /// <param name="CustomerNO">客户姓名</param>
+        /// <param name="customerName">客户姓名</param>
         /// <returns>bool</returns>
-        public bool ExistCustomerName(string CustomerNO)
+        public bool ExistCustomerName(string customerName)
         {
             CustomerDAO customerDAO = new CustomerDAO();
-            return customerDAO.ExistCustomerName(CustomerNO);        
+            return customerDAO.ExistCustomerName(customerName);        
         }
         #endregion
         #endregion
 
         #region 保存客户
-        #region public void Save( CustomerData customer )
+        #region public void Save( CustomerEntity customer )
         /// <summary>
         /// 保存客户(包括新增和更新)
         /// </summary>
@@ -186,12 +185,12 @@ namespace Logistics.BusinessFacade.InfoManage
         #endregion
 
         #region 通过ID查询客户信息
-        #region public CustomerData GetCustomerByPKID( int PKID )
+        #region public CustomerEntity GetCustomerByPKID( int PKID )
         /// <summary>
         /// 通过ID查询客户信息
         /// </summary>
         /// <param name="PKID">PKID</param>
-        /// <returns>CustomerData</returns>
+        /// <returns>CustomerEntity</returns>
         public CustomerEntity GetCustomerByPKID(int PKID)
         {
             CustomerDAO customerDAO = new CustomerDAO();
@@ -201,12 +200,12 @@ namespace Logistics.BusinessFacade.InfoManage
         #endregion
 
         #region 通过客户编号获取客户详细信息
-        #region public CustomerData GetCustomerByCustomerNo( string CustomerNo )
+        #region public CustomerEntity GetCustomerByCustomerNo( string CustomerNo )
         /// <summary>
         /// 通过客户编号获取客户详细信息
         /// </summary>
         /// <param name="CustomerNo">客户编号</param>
-        /// <returns>CustomerData</returns>
+        /// <returns>CustomerEntity</returns>
         public CustomerEntity GetCustomerByCustomerNo(string CustomerNo)
         {
             CustomerDAO customerDAO = new CustomerDAO();

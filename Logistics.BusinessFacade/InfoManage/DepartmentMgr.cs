@@ -41,12 +41,6 @@ namespace Logistics.BusinessFacade.InfoManage
                 log.Error(ex);
                 throw;
             }
-            finally
-            {
-                log.Debug("_____________-");
-            }
-            log.Info("dfd");
-            Console.WriteLine("ddddddddddd");
             return true;
         }
 

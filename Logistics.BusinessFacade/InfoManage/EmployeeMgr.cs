@@ -64,10 +64,10 @@ namespace Logistics.BusinessFacade.InfoManage
             try
             {
                 NHHelper.Instance.BeginTransaction();
-                EmployeeEntity m_Employee = new EmployeeEntity();
-                EmployeeDAO m_EmployeeDAO = new EmployeeDAO();
-                m_Employee = m_EmployeeDAO.GetById(PKID);
-                if (m_Employee != null) m_EmployeeDAO.Delete(m_Employee);
+                EmployeeEntity employee = new EmployeeEntity();
+                EmployeeDAO dao = new EmployeeDAO();
+                employee = dao.GetById(PKID);
+                if (employee != null) dao.Delete(employee);
 
                 NHHelper.Instance.CommitTransaction();
                 return true;

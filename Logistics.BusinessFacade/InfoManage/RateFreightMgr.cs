@@ -148,7 +148,7 @@ namespace Logistics.BusinessFacade.InfoManage
             }
             return returnDa;
         }
-        #endregion Find
+        #endregion Find Details by Customer PKID
 
         #region Get (根据ID取值)
         /// <summary>

@@ -18,7 +18,7 @@ namespace Logistics.BusinessFacade.InfoManage
         private ILog log = LogManager.GetLogger(typeof(TransferCorporationMgr));
 
         #region 保存转运单位
-        #region public void Save( TransferCorporationData transferCorporationData )
+        #region public void Save( TransferCorporationEntity transferCorporationData )
         /// <summary>
         /// 保存转运单位
         /// </summary>
@@ -83,12 +83,12 @@ namespace Logistics.BusinessFacade.InfoManage
         #endregion
 
         #region 获取指定ID的转运单位
-        #region public TransferCorporationData GetCorporation( int PKID )
+        #region public TransferCorporationEntity GetCorporation( int PKID )
         /// <summary>
         /// 获取指定ID的转运单位
         /// </summary>
         /// <param name="PKID">ID</param>
-        /// <returns>TransferCorporationData</returns>
+        /// <returns>TransferCorporationEntity</returns>
         public TransferCorporationEntity GetCorporation(int PKID)
         {
             TransferCorporationDAO transferCorporationDAO = new TransferCorporationDAO();

@@ -13,7 +13,7 @@ namespace Logistics.BusinessFacade.InfoManage
         {}
 
         #region 保存转出网点
-        #region public void Save( TransferDotData entity )
+        #region public void Save( TransferDotEntity entity )
         /// <summary>
         /// 保存转出网点
         /// </summary>
@@ -87,12 +87,12 @@ namespace Logistics.BusinessFacade.InfoManage
         #endregion
 
         #region 转出网点
-        #region public TransferDotData GetByPKID( long PKID )
+        #region public TransferDotEntity GetByPKID( long PKID )
         /// <summary>
         /// 转出网点
         /// </summary>
         /// <param name="PKID">ID</param>
-        /// <returns>TransferDotData</returns>
+        /// <returns>TransferDotEntity</returns>
         public TransferDotEntity GetByPKID( long PKID )
         {
             TransferDotDAO transferDotDAO = new TransferDotDAO();

@@ -20,7 +20,7 @@ namespace Logistics.BusinessFacade.InfoManage
         { }
 
         #region 新建一辆汽车
-        #region public void Insert( TruckData data )
+        #region public void Insert( TruckEntity data )
         /// <summary>
         /// 新建一辆汽车
         /// </summary>
@@ -70,7 +70,7 @@ namespace Logistics.BusinessFacade.InfoManage
         #endregion
 
         #region 修改一辆汽车
-        #region public void Modify( int PKID, TruckData data )
+        #region public void Modify( int PKID, TruckEntity data )
         /// <summary>
         /// 修改一辆汽车
         /// </summary>

@@ -49,8 +49,6 @@ namespace Logistics.BusinessFacade.SpeechSMS
             try
             {
                 MsgHistoryDAO msgHistoryDao = new MsgHistoryDAO();
-                IList<long> delFreightIds = new List<long>();
-                IList<MsgHistoryEntity> msgHistoryToInsert = new List<MsgHistoryEntity>();
                 FreightBillDAO freightBillDao = new FreightBillDAO();
                 FreightBillDetailDAO freightBillDetailDao = new FreightBillDetailDAO();
 
@@ -112,11 +110,11 @@ namespace Logistics.BusinessFacade.SpeechSMS
                     msgHistory.SendTime = DateTime.Now;
                     msgHistory.Type = msgType;
                     msgHistory.SMID = freightBillPkId;
-                    int supplerResult = api.sendSM(
+                    int sendResult = api.sendSM(
                                 msgHistory.MobilePhone,
                                 msgHistory.Content,
                                 msgHistory.FreightBillPKID);
-                    msgHistory.MasResult = supplerResult;
+                    msgHistory.MasResult = sendResult;
 
                     //保存成功
                     msgHistoryDao.Save(msgHistory);
@@ -127,18 +125,18 @@ namespace Logistics.BusinessFacade.SpeechSMS
 
                 }
 
-                RPTItem[] rtpItems = api.receiveRPT();
+                RPTItem[] rptItems = api.receiveRPT();
                 //保存
                 NHHelper.Instance.BeginTransaction();
-                DateTime defaultTime;
-                foreach (RPTItem rtp in rtpItems)
+                DateTime rptTime;
+                foreach (RPTItem rptItem in rptItems)
                 {
                     MsgRptItemEntity item = new MsgRptItemEntity();
-                    item.Code = rtp.getCode();
-                    item.Mobile = rtp.getMobile();
-                    item.Desc = rtp.getDesc();
-                    item.SMID = rtp.getSmID();
-                    item.Time = DateTime.TryParse(rtp.getRptTime(), out defaultTime) ? defaultTime : DateTime.Now;
+                    item.Code = rptItem.getCode();
+                    item.Mobile = rptItem.getMobile();
+                    item.Desc = rptItem.getDesc();
+                    item.SMID = rptItem.getSmID();
+                    item.Time = DateTime.TryParse(rptItem.getRptTime(), out rptTime) ? rptTime : DateTime.Now;
 
                     MsgRptDAO dao = new MsgRptDAO();
                     dao.Save(item);

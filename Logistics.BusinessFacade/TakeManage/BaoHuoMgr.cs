@@ -17,26 +17,26 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <summary>
         /// 保存
         /// </summary>
-        /// <param name="checkErrorData"></param>
-        public bool Save(BaoHuoEntity checkErrorData)
+        /// <param name="baoHuoData"></param>
+        public bool Save(BaoHuoEntity baoHuoData)
         {
             BaoHuoDAO dao = new BaoHuoDAO();
 
-            checkErrorData.Telphone = CleanString.CleanInput(checkErrorData.Telphone, 100);
-            checkErrorData.CustomerName = CleanString.CleanInput(checkErrorData.CustomerName, 100);
-            checkErrorData.GoodsName = CleanString.CleanInput(checkErrorData.GoodsName, 100);
-            checkErrorData.Remark = CleanString.CleanInput(checkErrorData.Remark, 100);
+            baoHuoData.Telphone = CleanString.CleanInput(baoHuoData.Telphone, 100);
+            baoHuoData.CustomerName = CleanString.CleanInput(baoHuoData.CustomerName, 100);
+            baoHuoData.GoodsName = CleanString.CleanInput(baoHuoData.GoodsName, 100);
+            baoHuoData.Remark = CleanString.CleanInput(baoHuoData.Remark, 100);
 
             try
             {
                 NHHelper.Instance.BeginTransaction();
-                if (checkErrorData.Id == 0)
+                if (baoHuoData.Id == 0)
                 {
-                    dao.Save(checkErrorData);
+                    dao.Save(baoHuoData);
                 }
                 else
                 {
-                    dao.Update(checkErrorData);
+                    dao.Update(baoHuoData);
                 }
                 NHHelper.Instance.CommitTransaction();
             }

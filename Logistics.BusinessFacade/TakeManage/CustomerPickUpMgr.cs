@@ -49,11 +49,11 @@ namespace Logistics.BusinessFacade.TakeManage
                     if (detailEntity.Id == 0)
                     {
                         //客户自提事件
-                        FreightBillEventEntity fbEntity = new FreightBillEventEntity();
-                        fbEntity.EventName = "006";
-                        fbEntity.EventDate = DateTime.Now;
-                        fbEntity.FreightBillPKID = detailEntity.FreightBillPKID;
-                        eventDAO.Save(fbEntity);
+                        FreightBillEventEntity eventEntity = new FreightBillEventEntity();
+                        eventEntity.EventName = "006";
+                        eventEntity.EventDate = DateTime.Now;
+                        eventEntity.FreightBillPKID = detailEntity.FreightBillPKID;
+                        eventDAO.Save(eventEntity);
                      
                         FreightBillEntity freightBillEntity = FBillDAO.GetById(detailEntity.FreightBillPKID);                      
                         freightBillEntity.CurrentEvent = "006";

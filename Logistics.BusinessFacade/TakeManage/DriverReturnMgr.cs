@@ -45,7 +45,7 @@ namespace Logistics.BusinessFacade.TakeManage
                     freightDetailEntity = freightDetailDAO.GetById(pactDetailEntity.FreightBillDetailPKID);
                     freightEntity = freightDAO.GetById(freightDetailEntity.BillPKID);
                     FreightBillEventEntity eventEntity = new FreightBillEventEntity();
-                    eventEntity.FreightBillPKID = Convert.ToInt64(freightDetailEntity.BillPKID);
+                    eventEntity.FreightBillPKID = freightDetailEntity.BillPKID;
                     
                     if (!StringHelper.IsNullOrEmpty(freightEntity.TransferStyle))
                     {
@@ -77,27 +77,27 @@ namespace Logistics.BusinessFacade.TakeManage
 
                 NHHelper.Instance.CommitTransaction();
                 //发送司机回单消息
-                string drInceptLogisticsCustomerPKIDs = "";
+                string freightBillPKIDs = "";
                 FreightBillMsgSetMgr fbMsgSetMgr  = new FreightBillMsgSetMgr();
-                foreach (FreightBillEntity singelFrEntity in freightBillList)
+                foreach (FreightBillEntity freightBill in freightBillList)
                 {
-                    FreightBillMsgSetEntity mEntity = fbMsgSetMgr.GetByFreightBillPKId(singelFrEntity.PKID);
+                    FreightBillMsgSetEntity mEntity = fbMsgSetMgr.GetByFreightBillPKId(freightBill.PKID);
                     if (mEntity.InceptCustomer_Lr == 0)
                         continue;
-                    if (drInceptLogisticsCustomerPKIDs == "")
+                    if (freightBillPKIDs == "")
                     {
-                        drInceptLogisticsCustomerPKIDs = singelFrEntity.PKID + "";
+                        freightBillPKIDs = freightBill.PKID + "";
                     }
                     else
                     {
-                        drInceptLogisticsCustomerPKIDs = drInceptLogisticsCustomerPKIDs + "," + singelFrEntity.PKID;
+                        freightBillPKIDs = freightBillPKIDs + "," + freightBill.PKID;
                     }
                 }
 
                
                 MsgHistoryMgr msgHistoryMgr = new MsgHistoryMgr();
                 string msgResult = "";
-                msgHistoryMgr.SendMsg(drInceptLogisticsCustomerPKIDs, userName, "002", out msgResult);
+                msgHistoryMgr.SendMsg(freightBillPKIDs, userName, "002", out msgResult);
             }
             catch (Exception ex)
             {

@@ -21,26 +21,26 @@ namespace Logistics.BusinessFacade.TakeManage
 
         public string GetFreightBillCode(string start, string end)
         {
-            int sid = Convert.ToInt32(0 + start);
-            int eid = Convert.ToInt32(0 + end);
+            int startCityId = Convert.ToInt32(0 + start);
+            int endCityId = Convert.ToInt32(0 + end);
             string StartPY = null;
             string EndPY = null;
             string BillCode = null;
-            string FristCode = null; ;
-            CityMgr sm = new CityMgr();
-            DataTable dt = sm.Find().Tables[0];
+            string firstCode = null;
+            CityMgr cityMgr = new CityMgr();
+            DataTable dt = cityMgr.Find().Tables[0];
             try
             {
                 foreach (DataRow datarow in dt.Rows)
                 {
 
-                    if (Convert.ToInt32(datarow["PKID"]) == sid)
+                    if (Convert.ToInt32(datarow["PKID"]) == startCityId)
                     {
                         StartPY = "" + datarow["CI_PY"];
 
 
                     }
-                    if (Convert.ToInt32(datarow["PKID"]) == eid)
+                    if (Convert.ToInt32(datarow["PKID"]) == endCityId)
                     {
                         EndPY = "" + datarow["CI_PY"];
 
@@ -58,14 +58,14 @@ namespace Logistics.BusinessFacade.TakeManage
             TimeCode = TimeCode + (now.Month < 10 ? "0" + now.Month : "" + now.Month);
             TimeCode = TimeCode + (now.Day < 10 ? "0" + now.Day : "" + now.Day);
 
-            FristCode = StartPY + TimeCode;
+            firstCode = StartPY + TimeCode;
 
-            string sql = "select top 1 货运单编号 from YS_FreightBill where  货运单编号 like '" + FristCode.Replace("'", "''") + "%' order by 货运单编号  DESC";
+            string sql = "select top 1 货运单编号 from YS_FreightBill where  货运单编号 like '" + firstCode.Replace("'", "''") + "%' order by 货运单编号  DESC";
 
             string lastbillCode = "" + OleDbHelper.ExecuteScalar(CommandType.Text,sql);
             if (StringHelper.IsNullOrEmpty(lastbillCode))
             {
-                BillCode = FristCode + "0001";
+                BillCode = firstCode + "0001";
             }
             else
             {
@@ -81,7 +81,7 @@ namespace Logistics.BusinessFacade.TakeManage
                 }
                 int num = Convert.ToInt32(numStr.Substring(numStr.Length - 4)) + 1;
 
-                BillCode = FristCode + ("" + num).PadLeft(4, '0');
+                BillCode = firstCode + ("" + num).PadLeft(4, '0');
 
             }
             BillCode = BillCode + EndPY;
@@ -208,7 +208,6 @@ namespace Logistics.BusinessFacade.TakeManage
             freightBill.IsTuiHuo = CleanString.CleanInput(freightBill.IsTuiHuo, 100);
             freightBill.IfBalanced = CleanString.CleanInput(freightBill.IfBalanced, 100);
             freightBill.TransferDot = CleanString.CleanInput(freightBill.TransferDot, 100);
-            freightBill.TransferExpense = freightBill.TransferExpense;
             freightBill.ConsignMobile = CleanString.CleanInput(freightBill.ConsignMobile, 11);
             freightBill.InceptCustomerMobile = CleanString.CleanInput(freightBill.InceptCustomerMobile, 11);
             freightBill.Remark = CleanString.CleanInput(freightBill.Remark, 250);
@@ -473,8 +472,7 @@ namespace Logistics.BusinessFacade.TakeManage
         public DataSet FindFreightBillDetails(long BillPKID)
         {
             FreightBillDAO dao = new FreightBillDAO();
-            DataSet ds = dao.FindFreightBillDetails(BillPKID);
-            return ds;
+            return dao.FindFreightBillDetails(BillPKID);
         }
 
         /// <summary>
@@ -583,7 +581,6 @@ namespace Logistics.BusinessFacade.TakeManage
 
         public void Arrive(long PKID, string userName)
         {
-            FreightBillEventDAO dao = new FreightBillEventDAO();
             try
             {
                 NHHelper.Instance.BeginTransaction();
@@ -695,20 +692,20 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <param name="userName"></param>
         public void AuditBills(IList<string> pkids, string userName)
         {
-            long LongNum = 0;
+            long billPKID = 0;
             FreightBillDAO dao = new FreightBillDAO();
             try
             {
                 NHHelper.Instance.BeginTransaction();
                 foreach (string pkid in pkids)
                 {
-                    if (!long.TryParse(pkid, out LongNum)) continue;
-                    FreightBillEntity entity = dao.GetById(LongNum);
+                    if (!long.TryParse(pkid, out billPKID)) continue;
+                    FreightBillEntity entity = dao.GetById(billPKID);
                     if (entity != null)
                     {
                         entity.AuditMan = userName;
                         entity.AuditDate = DateTime.Now;
-                        entity.Audit_Lr = Convert.ToInt32("1");
+                        entity.Audit_Lr = 1;
                         dao.Update(entity);
                     }
                 }

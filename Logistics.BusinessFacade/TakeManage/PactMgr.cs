@@ -24,13 +24,13 @@ namespace Logistics.BusinessFacade.TakeManage
 
         public IList<CityEntity> GetEndCityInPact(long PKID)
         {
-            PactDAO packDAO = new PactDAO();
-            return packDAO.GetEndCityInPact(PKID);
+            PactDAO pactDAO = new PactDAO();
+            return pactDAO.GetEndCityInPact(PKID);
         }
 
         public PactFreightFeeSummaryVO GetPactPactFreightFeeSummaryVO(string pactIds, DataSet freightDetails)
         {
-            PactDAO packDAO = new PactDAO();
+            PactDAO pactDAO = new PactDAO();
             long pactPKID = 0;
             string[] pactIDArray = pactIds.Split(',');
             string pactIDs="";
@@ -53,7 +53,7 @@ namespace Logistics.BusinessFacade.TakeManage
                 return new PactFreightFeeSummaryVO();
             }
 
-            return packDAO.GetPactFreightFeeSummaryVO(pactIDs, freightDetails);
+            return pactDAO.GetPactFreightFeeSummaryVO(pactIDs, freightDetails);
         }
 
         /// <summary>
@@ -63,8 +63,8 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public DataSet FindReturnBillDetails(long returnBillPKID)
         {
-            PactDAO packDAO = new PactDAO();
-            return packDAO.FindPactDetails(returnBillPKID,"");
+            PactDAO pactDAO = new PactDAO();
+            return pactDAO.FindPactDetails(returnBillPKID,"");
         }
         
          /// <summary>
@@ -74,8 +74,8 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public DataSet FindReturnBillDetails(long returnBillPKID, string state)
         {
-            PactDAO packDAO = new PactDAO();
-            return packDAO.FindPactDetails(returnBillPKID, state);
+            PactDAO pactDAO = new PactDAO();
+            return pactDAO.FindPactDetails(returnBillPKID, state);
         }
 
         /// <summary>
@@ -85,8 +85,8 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public IList<CityEntity> GetEndCityInPact(long PKID,string SendMode,string state)
         {
-            PactDAO packDAO = new PactDAO();
-            return packDAO.GetEndCityInPact(PKID,SendMode,state);
+            PactDAO pactDAO = new PactDAO();
+            return pactDAO.GetEndCityInPact(PKID,SendMode,state);
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public PactEntity GetPact(long PKID)
         {
-            PactDAO packDAO = new PactDAO();
-            return packDAO.GetById(PKID);
+            PactDAO pactDAO = new PactDAO();
+            return pactDAO.GetById(PKID);
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns>运输合同主键</returns>
         public long Save(PactEntity entity)
         {
-            PactDAO packDAO = new PactDAO();
+            PactDAO pactDAO = new PactDAO();
             entity.SubscribeTime = entity.GoTime;
 
             //增加Sql注入处理
@@ -123,11 +123,11 @@ namespace Logistics.BusinessFacade.TakeManage
                 NHHelper.Instance.BeginTransaction();
                 if (entity.PKID == 0)
                 {
-                    packDAO.Save(entity);
+                    pactDAO.Save(entity);
                 }
                 else
                 {
-                    packDAO.Update(entity);
+                    pactDAO.Update(entity);
                 }
                 NHHelper.Instance.CommitTransaction();
             }
@@ -147,19 +147,19 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <param name="PKID"></param>
         public void Delete(int PKID)
         {
-            PactDAO packDAO = new PactDAO();
+            PactDAO pactDAO = new PactDAO();
             FreightBillDetailDAO freightBillDetailDAO = new FreightBillDetailDAO();
             try
             {
                 NHHelper.Instance.BeginTransaction();
                 //逻辑强制删除
-                PactEntity entity = packDAO.GetById(PKID);
+                PactEntity entity = pactDAO.GetById(PKID);
                 entity.State = "004";
-                packDAO.Update(entity);
+                pactDAO.Update(entity);
 
                 //恢复明细页的到货数
                 
-                IList<PactDetailEntity> details = packDAO.FindPactDetail(PKID);
+                IList<PactDetailEntity> details = pactDAO.FindPactDetail(PKID);
                 FreightBillDetailEntity detailEntity;
                 foreach (PactDetailEntity detail in details)
                 {
@@ -189,8 +189,8 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns>true表示受到制约，不可以添加，false表示可以添加</returns>
         public bool AddCarryingGoods(PactDetailEntity pactDetailEntity, long pactPKID, string eventName,string userName)
         {
-            PactDAO packDAO = new PactDAO();
-            PactDetailDAO packDetailDAO = new PactDetailDAO();
+            PactDAO pactDAO = new PactDAO();
+            PactDetailDAO pactDetailDAO = new PactDetailDAO();
             FreightBillDetailDAO freightBillDetailDAO = new FreightBillDetailDAO();
 
             //增加Sql注入处理
@@ -204,10 +204,10 @@ namespace Logistics.BusinessFacade.TakeManage
 
                 FreightBillDetailEntity data = freightBillDetailDAO.GetById(pactDetailEntity.FreightBillDetailPKID);
 
-                PactDetailEntity detail = packDetailDAO.GetPactDetailEntity(pactDetailEntity.FreightBillDetailPKID, pactDetailEntity.ReturnReceiptPKID);
+                PactDetailEntity detail = pactDetailDAO.GetPactDetailEntity(pactDetailEntity.FreightBillDetailPKID, pactDetailEntity.ReturnReceiptPKID);
                 if (detail == null)
                 {
-                    packDetailDAO.Save(pactDetailEntity);
+                    pactDetailDAO.Save(pactDetailEntity);
                 }
                 else
                 {
@@ -215,24 +215,24 @@ namespace Logistics.BusinessFacade.TakeManage
                     detail.PieceNum = pactDetailEntity.PieceNum + detail.PieceNum;
                     if (detail.PieceNum == 0)
                     {
-                        packDetailDAO.Delete(detail);
+                        pactDetailDAO.Delete(detail);
                     }
                     else
                     {
-                        packDetailDAO.Update(detail);
+                        pactDetailDAO.Update(detail);
                     }
                 }
                 //更新货运单货物余数
                 freightBillDetailDAO.ModifyRemainder(pactDetailEntity.FreightBillDetailPKID);
 
 
-                packDAO.InsertPactFreightBillRelate(pactPKID);
+                pactDAO.InsertPactFreightBillRelate(pactPKID);
 
 
 
 
                 //写货运单事件明细
-                PactVO vo = packDAO.GetPactVOById(pactPKID);
+                PactVO vo = pactDAO.GetPactVOById(pactPKID);
                 FreightBillEventEntity billEvent = new FreightBillEventEntity();
                 billEvent.FreightBillPKID = pactDetailEntity == null ? 0 : data.BillPKID;
                 billEvent.EventName = eventName;
@@ -266,8 +266,8 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public IList<PactDetailEntity> FindPactDetails(int BillPKID)
         {
-            PactDAO packDAO = new PactDAO();
-            return packDAO.FindPactDetail(BillPKID);
+            PactDAO pactDAO = new PactDAO();
+            return pactDAO.FindPactDetail(BillPKID);
         }
 
         /// <summary>
@@ -280,14 +280,14 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public DataSet FindPact(string driverName, string returnBillID, string state, string bigDepartmentID)
         {
-            PactDAO packDAO = new PactDAO();
+            PactDAO pactDAO = new PactDAO();
             returnBillID = CleanString.CleanInput(returnBillID, 100);
             returnBillID = returnBillID.Length == 0 ? null : returnBillID;
             driverName = CleanString.CleanInput(driverName, 100);
             driverName = driverName.Length == 0 ? null : driverName;
             state = CleanString.CleanInput(state, 100);
             state = state.Length == 0 ? null : state;
-            return packDAO.FindPact(driverName, returnBillID, state, bigDepartmentID);
+            return pactDAO.FindPact(driverName, returnBillID, state, bigDepartmentID);
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <returns></returns>
         public DataSet FindPact(string driverName, string returnBillID, string state, DateTime beginDate, DateTime endDate, string bigDepartmentID, string truckName,string BillID,string InceptCustomer)
         {
-            PactDAO packDAO = new PactDAO();
+            PactDAO pactDAO = new PactDAO();
             returnBillID = CleanString.CleanInput(returnBillID, 100);
             returnBillID = returnBillID.Length == 0 ? null : returnBillID;
             driverName = CleanString.CleanInput(driverName, 100);
@@ -322,7 +322,7 @@ namespace Logistics.BusinessFacade.TakeManage
             state = state.Length == 0 ? null : state;
             beginDate = DateTimeHelper.GetMinTime(beginDate);
             endDate = DateTimeHelper.GetMaxTime(endDate);
-            return packDAO.FindPact(driverName, returnBillID, state, beginDate, endDate, bigDepartmentID, truckName, BillID, InceptCustomer);
+            return pactDAO.FindPact(driverName, returnBillID, state, beginDate, endDate, bigDepartmentID, truckName, BillID, InceptCustomer);
         }
 
         public DataSet FindPactPreMoney(DateTime beginDate, DateTime endDate)
@@ -413,9 +413,9 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <param name="PKID">合同主键</param>
         public void SendCarryingGoods(long PKID)
         {
-            PactDAO packDAO = new PactDAO();
-            DataSet Details = packDAO.FindPactDetails(PKID, "");
-            PactEntity entity = packDAO.GetById(PKID);
+            PactDAO pactDAO = new PactDAO();
+            DataSet Details = pactDAO.FindPactDetails(PKID, "");
+            PactEntity entity = pactDAO.GetById(PKID);
             EmployeeEntity employee = new EmployeeDAO().GetById(entity.DriverID);
             TruckEntity truck = new TruckDAO().GetById(entity.TruckID);
             entity.State = "002";
@@ -452,7 +452,7 @@ namespace Logistics.BusinessFacade.TakeManage
                     flag = true;
                 }
 
-                packDAO.Update(entity);
+                pactDAO.Update(entity);
                 NHHelper.Instance.CommitTransaction();
             }
             catch (Exception ex)
@@ -466,11 +466,11 @@ namespace Logistics.BusinessFacade.TakeManage
         /// <summary>
         /// 合同可用线路类型
         /// </summary>
-        /// <param name="packPKID">合同主键</param>
-        public IList<LineTypeEntity> GetLineTypesInPact(int packPKID)
+        /// <param name="pactPKID">合同主键</param>
+        public IList<LineTypeEntity> GetLineTypesInPact(int pactPKID)
         {
-            PactDAO packDAO = new PactDAO();
-            return packDAO.GetLineTypesInPact(packPKID);           
+            PactDAO pactDAO = new PactDAO();
+            return pactDAO.GetLineTypesInPact(pactPKID);           
         }
     }
 }
