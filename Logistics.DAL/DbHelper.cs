@@ -107,7 +107,7 @@ namespace Logistics.DAL
 				finally
 				{
 					if (dataAdapter != null)
-						((IDisposable)dataAdapter).Dispose();
+						dataAdapter.Dispose();
 				}
 			}
 			catch (Exception)
@@ -377,8 +377,7 @@ namespace Logistics.DAL
 		{
 			ISessionFactory factory = session.SessionFactory;
 			Dialect dialect = ((NHibernate.Engine.ISessionFactoryImplementor)factory).Dialect;
-			Type type = dialect.GetType();
-			string name = type.FullName;
+			string name = dialect.GetType().FullName;
 
 			DataAdapter adapter = null;
 			if (name.IndexOf("MsSql2000Dialect") >= 0)

@@ -20,11 +20,11 @@ namespace Logistics.DAL
             T entity;
             if (shouldLock)
             {
-                entity = (T)NHibernateSession.Get(persitentType, id, LockMode.Upgrade);
+                entity = (T)NHibernateSession.Get(persistentType, id, LockMode.Upgrade);
             }
             else
             {
-                entity = (T)NHibernateSession.Get(persitentType, id);
+                entity = (T)NHibernateSession.Get(persistentType, id);
             }
             return entity;
         }
@@ -45,7 +45,7 @@ namespace Logistics.DAL
         #region GetByCriteria
         public List<T> GetByCriteria(params ICriterion[] criterion)
         {
-            ICriteria crit = NHibernateSession.CreateCriteria(persitentType);
+            ICriteria crit = NHibernateSession.CreateCriteria(persistentType);
             foreach (ICriterion criteria in criterion)
             {
                 crit.Add(criteria);
@@ -58,7 +58,7 @@ namespace Logistics.DAL
         public List<T> GetByExample
             (T exampleInstance, params string[] propertiesToExclude)
         {
-            ICriteria crit = NHibernateSession.CreateCriteria(persitentType);
+            ICriteria crit = NHibernateSession.CreateCriteria(persistentType);
             Example example = Example.Create(exampleInstance);
 
             foreach (string propertyToExclude in propertiesToExclude)
@@ -129,7 +129,7 @@ namespace Logistics.DAL
         }
 
         //这一段是判断类型的关键
-        private System.Type persitentType = typeof(T);
+        private System.Type persistentType = typeof(T);
         #endregion
 
         /// <summary>

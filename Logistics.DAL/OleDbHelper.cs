@@ -131,8 +131,8 @@ namespace Logistics.DAL
            
             // Set the command text (stored procedure name or SQL statement)
             command.CommandText = commandText;
-            ITransaction tranc = NHHelper.Instance.GetTransaction();
-            if (tranc != null)
+            ITransaction transaction = NHHelper.Instance.GetTransaction();
+            if (transaction != null)
             {
                 NHHelper.Instance.GetTransaction().Enlist(command);
             }
@@ -145,7 +145,7 @@ namespace Logistics.DAL
                 AttachParameters(command, commandParameters);
             }
         }
-        #endregion private utility methods & constructors
+        #endregion 公用方法
 
         #region ExecuteNonQuery
 
@@ -315,8 +315,7 @@ namespace Logistics.DAL
         public static SqlDataReader ExecuteReader(CommandType commandType, string commandText, params SqlParameter[] commandParameters)
         {
             // Pass through the call to the private overload using the session's connection.
-            SqlConnection conn = null;
-            conn = NHHelper.Instance.GetSession().Connection as SqlConnection;
+            SqlConnection conn = NHHelper.Instance.GetSession().Connection as SqlConnection;
             return ExecuteReader(conn, commandType, commandText, commandParameters);
 
         }
@@ -343,9 +342,7 @@ namespace Logistics.DAL
             {
                 PrepareCommand(cmd, connection, commandType, commandText, commandParameters);
                 //execute the command & return the results    
-                SqlDataReader dataReader = cmd.ExecuteReader();
-
-                return dataReader;
+                return cmd.ExecuteReader();
             }
             catch
             {
@@ -457,11 +454,9 @@ namespace Logistics.DAL
         {
             string totalsql = "SELECT theCount=ISNULL(COUNT(*),0) FROM (" + sql + ") AS tmpTable";
             ISQLQuery query = NHHelper.Instance.GetSession().CreateSQLQuery(totalsql);
-            int i = 0;
             foreach (SqlParameter p in parms)
             {
                 query.SetParameter(p.ParameterName.Replace("@", ""), p.Value);
-                i++;
             }
             return query.UniqueResult<int>();
         }

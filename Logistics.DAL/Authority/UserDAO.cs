@@ -173,7 +173,7 @@ namespace Logistics.DAL.Authority
                     continue;
                 }
                 long timeTicks = DateTime.Now.Ticks - user.LastAccessDateTime.Value.Ticks;
-                long timeSeconds = timeTicks / 10000000;
+                long timeSeconds = timeTicks / TimeSpan.TicksPerSecond;
                 log.Debug(user.UserID + "==" + timeSeconds);
                 if (timeSeconds > 180)
                 {

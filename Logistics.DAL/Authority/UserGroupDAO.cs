@@ -24,9 +24,9 @@ namespace Logistics.DAL.Authority
 		private const string USER_ID_PARM = "@userPKID";
         private const string LOGIN_USER_PARM = "@userID";
         private const string PAGE_NAME_PARM = "@pageName";
-        #region ModifyUserGroup 将用户分配至各组
+        #region Insert 将用户分配至各组
         /// <summary>
-        /// ModifyUserGroup将用户分配至各组
+        /// Insert 将用户分配至各组
         /// </summary>
         /// <param name="userPKID">证件编号（用户ID）</param>
         /// <param name="groupIds">分配的组ID</param>
@@ -66,9 +66,9 @@ namespace Logistics.DAL.Authority
         }
 
         #endregion
-        #region SelectCheckUser 验证用户权限
+        #region CheckResult 验证用户权限
         /// <summary>
-        /// SelectCheckUser 验证用户权限
+        /// CheckResult 验证用户权限
         /// </summary>
         /// <returns></returns>
         public Boolean CheckResult(String userId, String pageName)
@@ -78,8 +78,8 @@ namespace Logistics.DAL.Authority
             parms[1] = new SqlParameter(PAGE_NAME_PARM, SqlDbType.VarChar, 100);
             parms[0].Value = userId;
             parms[1].Value = pageName;
-            int temp = System.Convert.ToInt32(OleDbHelper.ExecuteScalar(CommandType.Text, SQL_SELECT_CHECK_USER, parms));
-            return temp > 0 ? true : false;
+            int count = System.Convert.ToInt32(OleDbHelper.ExecuteScalar(CommandType.Text, SQL_SELECT_CHECK_USER, parms));
+            return count > 0 ? true : false;
         }
         #endregion
 	}

@@ -14,7 +14,7 @@ using Logistics.Utility;
 namespace Logistics.DAL.BalanceManage
 {
     /// <summary>
-    /// Description of NHCustomerBlanceDAO.
+    /// Description of CustomerBalanceDAO.
     /// </summary>
     public class CustomerBalanceDAO:NHDAO<CustomerBalanceEntity ,long>
     {
@@ -94,8 +94,7 @@ namespace Logistics.DAL.BalanceManage
 
             parameters.Add(beginDateParam);
             parameters.Add(endDateParam);
-            DataSet ds = OleDbHelper.ExecuteDataset(System.Data.CommandType.Text,sqlString,parameters.ToArray());
-            return ds;
+            return OleDbHelper.ExecuteDataset(System.Data.CommandType.Text,sqlString,parameters.ToArray());
         }
 
         /// <summary>

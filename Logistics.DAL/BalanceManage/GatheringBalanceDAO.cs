@@ -137,7 +137,7 @@ namespace Logistics.DAL.BalanceManage
 			using (SqlDataReader dr = OleDbHelper.ExecuteReader(CommandType.Text, sqlString, param))
 			{
 				if (dr.Read())
-					data = new GatheringBalanceEntity((int)PKID, dr["客户名称"].ToString(), dr["货运单编号"].ToString(), Convert.ToString(dr["应收货款"]), Convert.ToString(dr["实收货款"]) , Convert.ToString(dr["货款变更"]) 
+					data = new GatheringBalanceEntity(PKID, dr["客户名称"].ToString(), dr["货运单编号"].ToString(), Convert.ToString(dr["应收货款"]), Convert.ToString(dr["实收货款"]) , Convert.ToString(dr["货款变更"]) 
 						, Convert.ToString(dr["佣金率"]), Convert.ToString(dr["应收佣金"]), Convert.ToString(dr["已收佣金"]), Convert.ToDateTime(dr["结算日期"]));
 			}
 			return data;

@@ -81,8 +81,7 @@ namespace Logistics.DAL.BalanceManage
             List<SqlParameter> list = new List<SqlParameter>();
             list.Add(bdate);
             list.Add(edate);
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.Text, sql, list.ToArray());
-            return ds;
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, list.ToArray());
         }
 
         public IList<FreightBillVO> FindNotBalancedHuiKou(long consignCityID, long consignCustomerID, DateTime beginDate, DateTime endDate,int startRecordIndex,out int totalCount)

@@ -11,8 +11,7 @@ namespace Logistics.DAL.BalanceManage
         {
            
              
-                List<LuoDiFeeRateSetEntity> list = new List<LuoDiFeeRateSetEntity>();
-                list = GetByCriteria(Expression.Eq("ConsignCityID", consignCityID),
+                List<LuoDiFeeRateSetEntity> list = GetByCriteria(Expression.Eq("ConsignCityID", consignCityID),
                     Expression.Eq("InceptCityID", InceptCityID),
                     Expression.Eq("FeeGetCityID", feeGetCityID)
                     );

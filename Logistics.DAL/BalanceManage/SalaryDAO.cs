@@ -15,21 +15,17 @@ using Logistics.Model.InfoManage;
 namespace Logistics.DAL.BalanceManage
 {
     /// <summary>
-    /// Description of NHSalaryDAO
+    /// Description of SalaryDAO
     /// </summary>
     public class SalaryDAO:NHDAO<SalaryEntity,long>
     {
-        private static readonly ILog log =LogManager.GetLogger(typeof(SalaryEntity));
+        private static readonly ILog log =LogManager.GetLogger(typeof(SalaryDAO));
     
         public IList<SalaryVO> FindByMonth(string month)
         {
-            IList<SalaryVO> result = null;
- 
             ISession session = NHHelper.Instance.GetSession();
-            result = session.CreateCriteria(typeof(SalaryVO))
+            return session.CreateCriteria(typeof(SalaryVO))
                 .Add(Restrictions.Eq("Month", month)).List<SalaryVO>();
-            
-            return result;
         }
         
         public DataSet GetAllDs()
@@ -44,8 +40,7 @@ namespace Logistics.DAL.BalanceManage
             parameters[0] = new SqlParameter("@month", month);
             parameters[1] = new SqlParameter("@cityId",cityId);
 
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.StoredProcedure,"P_GetMonthSalary",parameters);
-            return ds;
+            return OleDbHelper.ExecuteDataset(CommandType.StoredProcedure,"P_GetMonthSalary",parameters);
         }
 
         /// <summary>
@@ -118,7 +113,7 @@ namespace Logistics.DAL.BalanceManage
             ISession session = NHHelper.Instance.GetSession();
             ISQLQuery query = session.CreateSQLQuery(sql);
             query.SetString("month", month);
-            ((IQuery) query).UniqueResult();
+            query.UniqueResult();
         }
         
         /// <summary>
@@ -127,12 +122,11 @@ namespace Logistics.DAL.BalanceManage
         /// <returns></returns>
         public  SalaryEntity GetEntity(string month,long personPKID,long spPKID)
         {
-            IList<SalaryEntity> list=new List<SalaryEntity>();
             ICriterion[] criterions = new ICriterion[3];
             criterions[0] = Restrictions.Eq("Month", month);
             criterions[1] = Restrictions.Eq("PersonPKID", personPKID);
             criterions[2] = Restrictions.Eq("SPPKID", spPKID);
-            list = GetByCriteria(criterions);
+            IList<SalaryEntity> list = GetByCriteria(criterions);
             if(list.Count>0)
                 return list[0];
             else
@@ -141,12 +135,10 @@ namespace Logistics.DAL.BalanceManage
         
         public  IList<SalaryEntity> GetEntities(string month,string cityId)
         {
-            IList<SalaryEntity> list=new List<SalaryEntity>();
             ICriterion[] criterions = new ICriterion[2];
             criterions[0] = Restrictions.Eq("Month", month);
             criterions[1] = Restrictions.Eq("CityID", Convert.ToInt64(cityId));
-            list = GetByCriteria(criterions);
-            return list;
+            return GetByCriteria(criterions);
         }
         
         /// <summary>
@@ -160,10 +152,8 @@ namespace Logistics.DAL.BalanceManage
             parameters[1] = new SqlParameter("@startDate", startDate);
             parameters[2] = new SqlParameter("@endDate", endDate);
             
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.StoredProcedure,
+            return OleDbHelper.ExecuteDataset(CommandType.StoredProcedure,
                 "P_CalculateMonthSalary", parameters);
-            
-            return ds;
         }
     }
 }

@@ -12,14 +12,11 @@ namespace Logistics.DAL.BalanceManage
     {
         public IList<SalaryProjectEntity> Find()
         {
-            IList<SalaryProjectEntity> ret = null;
             ISession session = NHHelper.Instance.GetSession();
-            ret = session.CreateCriteria(typeof(SalaryProjectEntity))
+            return session.CreateCriteria(typeof(SalaryProjectEntity))
                 .Add(Restrictions.Eq("DateState", true))
                 .AddOrder(Order.Asc("ListOrder"))
                 .List<SalaryProjectEntity>();
-
-            return ret;
         }
         public DataSet GetAllDs()
         {

@@ -20,12 +20,10 @@ namespace Logistics.DAL.Cash
     {
         public IList<CashBillEntity> GetCashInitEntity(String userName)
         {
-            IList<CashBillEntity> cashInitList;
             ICriterion[] criterions = new ICriterion[2];
             criterions[0] = Restrictions.Eq("CreateMan", userName);
             criterions[1] = Restrictions.Eq("InOutType", "001");
-            cashInitList = GetByCriteria(criterions);
-            return cashInitList;
+            return GetByCriteria(criterions);
         }
 
         /// <summary>

@@ -30,12 +30,10 @@ namespace Logistics.DAL.Cash
         public DataSet GenUserAccount(string userName)
         {
             DateTime endDate =DateTime.Now;
-            endDate =DateTime.Now;
             SqlParameter[] param = new SqlParameter[2];
             param[0] = new SqlParameter("@UserName", userName);
             param[1] = new SqlParameter("@endDate", endDate);
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.StoredProcedure, "P_UserAccount", param);
-            return ds;
+            return OleDbHelper.ExecuteDataset(CommandType.StoredProcedure, "P_UserAccount", param);
         }
         /// <summary>
         /// 得到现金主表对应现金明细
@@ -45,13 +43,13 @@ namespace Logistics.DAL.Cash
 
         public DataSet GetUADetail(long mainPKID)
         {
-            string hql = @"SELECT UAP_PKID,Jine=UAD_Jine,UserName=UA_UserName,UAP_InOrOut,UAP_Name,UAP_Remark=UAD_Remark
+            string sql = @"SELECT UAP_PKID,Jine=UAD_Jine,UserName=UA_UserName,UAP_InOrOut,UAP_Name,UAP_Remark=UAD_Remark
                 FROM CB_UserAccountDetail AS UAD 
                 INNER JOIN CB_UserAccountProject AS UAP ON UAD.UAD_ProjectID=UAP.UAP_PKID
                 INNER JOIN CB_UserAccount AS UA ON UA.UA_PKID=UAD.UAD_MainPKID";
-            string where1 = " WHERE UA.UA_PKID=" + mainPKID;
-            hql = hql + where1;
-            return OleDbHelper.ExecuteDataset(CommandType.Text, hql);
+            string where = " WHERE UA.UA_PKID=" + mainPKID;
+            sql = sql + where;
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql);
         }
         
         public DataSet Find(string cityId,  string employeeName,  DateTime beginDate, DateTime endDate)

@@ -43,8 +43,7 @@ namespace Logistics.DAL.CostStatistc
             listParam.Add(new SqlParameter("@end", end));
             SqlParameter[] param = new SqlParameter[listParam.Count];
             listParam.CopyTo(param);
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.Text, sql, param);
-            return ds;
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, param);
 
         }
         /// <summary>
@@ -94,8 +93,7 @@ namespace Logistics.DAL.CostStatistc
             listParam.Add(new SqlParameter("@endDate", endDate));
             SqlParameter[] paramArray = new SqlParameter[listParam.Count];
             listParam.CopyTo(paramArray);
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.Text, sql, paramArray);
-            return ds;
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, paramArray);
         }
     }
 }

@@ -19,9 +19,7 @@ namespace Logistics.DAL.CostStatistc
 			NHibernate.ISession session = NHHelper.Instance.GetSession();
 			NHibernate.IQuery query = session.CreateQuery("from VoucherDetailEntity g where g.VO_PKID=:VO_PKID");
 			query.SetInt64("VO_PKID",PKID);
-			IList<VoucherDetailEntity> ret = null;
-			ret = query.List<VoucherDetailEntity>();
-			return ret;
+			return query.List<VoucherDetailEntity>();
 		}
 	
 	}

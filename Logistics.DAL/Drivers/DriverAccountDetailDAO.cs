@@ -38,10 +38,10 @@ namespace Logistics.DAL.Drivers
         {
             try
             {
-                ICriterion[] creition = new ICriterion[] { 
+                ICriterion[] criteria = new ICriterion[] { 
                     Expression.Eq("MainPKID", mainPKID) 
                 };
-                return GetByCriteria(creition);
+                return GetByCriteria(criteria);
             }
             catch (Exception ex)
             {

@@ -51,8 +51,7 @@ namespace Logistics.DAL.Drivers
                                         };
             parameters[0].Value = (object)PKID ?? DBNull.Value;
 
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters);
-            return ds;
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters);
 
         }
 
@@ -107,11 +106,7 @@ namespace Logistics.DAL.Drivers
         /// <returns></returns>
         public IList<DriverAccountPactEntity> GetByMainPKID(long mainPKID)
         {
-            IList<DriverAccountPactEntity> list = new List<DriverAccountPactEntity>();
-
-
-            list = GetByCriteria(Expression.Eq("MainPKID", mainPKID));
-            return list;
+            return GetByCriteria(Expression.Eq("MainPKID", mainPKID));
         }
 
 

@@ -13,11 +13,11 @@ namespace Logistics.DAL.Drivers
         public IList<DriverAccountSalaryEntity> FindByMainPKID(long mainPKID)
         {
 
-            ICriterion[] creition = new ICriterion[] { 
+            ICriterion[] criteria = new ICriterion[] { 
                 Expression.Eq("MainPKID", mainPKID) 
             };
 
-           return GetByCriteria(creition);
+           return GetByCriteria(criteria);
         
         }
 

@@ -19,7 +19,7 @@ namespace Logistics.DAL.Drivers
 		/// <summary>
 		/// 插入司机工资信息
 		/// </summary>
-		/// <param name="data">DriverSalaryData</param>
+		/// <param name="data">DriverSalaryEntity</param>
 		/// <returns>bool</returns>
 		public bool Insert(DriverSalaryEntity data)
 		{
@@ -85,7 +85,7 @@ namespace Logistics.DAL.Drivers
 		/// <summary>
 		/// 修改司机工资信息
 		/// </summary>
-		/// <param name="data">DriverSalaryData</param>
+		/// <param name="data">DriverSalaryEntity</param>
 		/// <returns>Boolean</returns>
 		public bool Modify(int PKID,DriverSalaryEntity data)
 		{

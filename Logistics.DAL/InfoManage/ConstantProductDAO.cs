@@ -62,9 +62,7 @@ namespace Logistics.DAL.InfoManage
 
             parameters[0].Value = ProductName;
 
-            DataSet ds = OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters);
-
-            return ds;
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters);
         }
 
     }

@@ -23,8 +23,7 @@ namespace Logistics.DAL.InfoManage
             string strSql = "select max(PKID) as MaxPKID from JB_Customer";
             int maxPKID = Convert.ToInt32("0"+OleDbHelper.ExecuteScalar(CommandType.Text, strSql));
             CustomerDAO cdDao = new CustomerDAO();
-            CustomerEntity customerEntity = cdDao.GetById(maxPKID);
-            return customerEntity;
+            return cdDao.GetById(maxPKID);
         }
         public DataSet AllCustomerName( )
         {
@@ -33,12 +32,12 @@ namespace Logistics.DAL.InfoManage
             
         }
 
-        public bool ExistCustomerName(string CustomerNO)
+        public bool ExistCustomerName(string customerName)
         {
-            string sqlexist = "select count(*) from JB_Customer where [客户名称]=@CustomerNO";
-            SqlParameter[] parms = { new SqlParameter("@CustomerNO", CustomerNO ?? "") };
-            int isexist = int.Parse(OleDbHelper.ExecuteScalar(CommandType.Text, sqlexist, parms).ToString());
-            return isexist > 0; 
+            string sqlexist = "select count(*) from JB_Customer where [客户名称]=@CustomerName";
+            SqlParameter[] parms = { new SqlParameter("@CustomerName", customerName ?? "") };
+            int count = int.Parse(OleDbHelper.ExecuteScalar(CommandType.Text, sqlexist, parms).ToString());
+            return count > 0; 
         }
         public DataSet FindCustomer(string customerName, string linkman,string BigDepartmentID ,string CityID)//模糊查询
         {
@@ -88,7 +87,7 @@ namespace Logistics.DAL.InfoManage
              new SqlParameter("@Name", SqlDbType.VarChar, 100)};
 
             parms[0].Value = CustomerName;
-            string sql = string.Format("select PKID from JB_Customer WHERE 客户名称=@Name",CustomerName);
+            string sql = "select PKID from JB_Customer WHERE 客户名称=@Name";
             object rtn = OleDbHelper.ExecuteScalar(CommandType.Text, sql, parms);
             if (rtn == null) return 0;
             if (rtn.ToString() == "")

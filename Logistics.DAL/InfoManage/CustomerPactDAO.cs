@@ -14,12 +14,12 @@ namespace Logistics.DAL.InfoManage
         /// <returns></returns>
         public CustomerPactEntity GetCustomerPactByCustomerPKID(int CustomerPKID)
         {
-            IList<CustomerPactEntity> e = GetByCriteria(Expression.Eq("CustomerPKID", CustomerPKID));
-            if (e.Count == 0)
+            IList<CustomerPactEntity> list = GetByCriteria(Expression.Eq("CustomerPKID", CustomerPKID));
+            if (list.Count == 0)
             { return null; }
             else
             {
-                return e[0];
+                return list[0];
             }
         }
 

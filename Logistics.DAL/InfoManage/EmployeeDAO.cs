@@ -79,10 +79,10 @@ namespace Logistics.DAL.InfoManage
         /// 按条件进行模糊查询。
         /// </summary>
         /// <param name="employeeName"></param>
-        /// <param name="departmentID"></param>
-        /// <param name="jobID"></param>
+        /// <param name="departmentName"></param>
+        /// <param name="postName"></param>
         /// <returns></returns>
-        public DataSet FindEmployee(string employeeName, string departmentID, string jobID)
+        public DataSet FindEmployee(string employeeName, string departmentName, string postName)
         {
             string strSql = @"SELECT JB_Person.*,DE_Name,PT_Name,CI_Name from JB_Person 
                         LEFT  JOIN  JB_Department ON JB_Person.PE_DepartmentId=JB_Department.PKID 
@@ -95,15 +95,15 @@ namespace Logistics.DAL.InfoManage
                 strSql += " AND PE_Name like @EmployeeName";
                 pars.Add(new SqlParameter("@EmployeeName", "%" + employeeName + "%"));
             }
-            if (!StringHelper.IsNullOrEmpty(departmentID))
+            if (!StringHelper.IsNullOrEmpty(departmentName))
             {
                 strSql += " AND DE_Name like @DepartmentName";
-                pars.Add(new SqlParameter("@DepartmentName", "%" + departmentID + "%"));
+                pars.Add(new SqlParameter("@DepartmentName", "%" + departmentName + "%"));
             }
-            if (!StringHelper.IsNullOrEmpty(jobID))
+            if (!StringHelper.IsNullOrEmpty(postName))
             {
                 strSql += " AND PT_Name like @PostName";
-                pars.Add(new SqlParameter("@PostName", "%" + jobID + "%"));
+                pars.Add(new SqlParameter("@PostName", "%" + postName + "%"));
             }
             strSql += " AND PE_IsWorking='是' AND (PE_OutDriver_Lr IS NULL OR PE_OutDriver_Lr=0)  Order By PE_DepartmentId";
 
@@ -156,8 +156,7 @@ namespace Logistics.DAL.InfoManage
             string strSql = @"SELECT JB_Person.* FROM JB_Person LEFT JOIN JB_Post ON PE_PostID=JB_Post.PT_PKID WHERE PT_Type='S'";
             ISQLQuery selectQuery = NHHelper.Instance.GetSession().CreateSQLQuery(strSql);
             selectQuery.AddEntity(typeof(EmployeeEntity));
-            IList<EmployeeEntity> records = (IList<EmployeeEntity>)selectQuery.List<EmployeeEntity>();
-            return records;
+            return selectQuery.List<EmployeeEntity>();
         }
         #endregion
 
@@ -185,8 +184,7 @@ namespace Logistics.DAL.InfoManage
             ISQLQuery selectQuery = NHHelper.Instance.GetSession().CreateSQLQuery(strSql);
             selectQuery.SetParameter<string>("peName", peName ?? string.Empty);
             selectQuery.AddEntity(typeof(EmployeeEntity));
-            IList<EmployeeEntity> records = (IList<EmployeeEntity>)selectQuery.List<EmployeeEntity>();
-            return records;
+            return selectQuery.List<EmployeeEntity>();
         }
         #endregion
 

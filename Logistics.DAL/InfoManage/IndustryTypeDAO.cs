@@ -52,7 +52,7 @@ namespace Logistics.DAL.InfoManage
         {
             SqlParameter[] par = { new SqlParameter("@Name", SqlDbType.VarChar, 100) };
             par[0].Value = IndustryName;
-            string strSql = string.Format(@"select PKID from 客户行业表 WHERE 行业名称=@Name", IndustryName);
+            string strSql = @"select PKID from 客户行业表 WHERE 行业名称=@Name";
             object result = OleDbHelper.ExecuteScalar(CommandType.Text, strSql, par);
             if (result == null)
                 return 0;

@@ -105,11 +105,11 @@ namespace Logistics.DAL.InfoManage
             string sql = "select 职位,起点,终点,里程,重货价格,抛货价格 from 公司内部运价表 where PKID = @PKID";
             SqlParameter[] parms = { new SqlParameter("@PKID", SqlDbType.Int) };
             parms[0].Value = PKID;
-            InsidePriceEntity insidePriceDate = null;
+            InsidePriceEntity insidePriceData = null;
             using (SqlDataReader reader = OleDbHelper.ExecuteReader(CommandType.Text, sql, parms))
             {
                 if (reader.Read())
-                    insidePriceDate = new InsidePriceEntity(PKID,
+                    insidePriceData = new InsidePriceEntity(PKID,
                                                    reader["职位"].ToString(),
                                                    reader["起点"].ToString(),
                                                    reader["终点"].ToString(),
@@ -118,7 +118,7 @@ namespace Logistics.DAL.InfoManage
                                                    Convert.ToDecimal(reader["抛货价格"]));
 
             }
-            return insidePriceDate;
+            return insidePriceData;
         }
 
     }

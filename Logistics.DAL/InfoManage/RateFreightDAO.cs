@@ -216,9 +216,9 @@ namespace Logistics.DAL.InfoManage
             parameters[4].Value = rateFreightDetailsData.Price;
             parameters[5].Value = rateFreightDetailsData.PKID;
 
-            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
-            if (temp == 0)
+            if (rows == 0)
                 sign = false;
             else
                 sign = true;
@@ -241,9 +241,9 @@ namespace Logistics.DAL.InfoManage
             parameters[0].Value = PKID;
 
             bool sign = true;
-            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
-            if (temp == 0)
+            if (rows == 0)
                 sign = false;
             else
                 sign = true;

@@ -32,9 +32,9 @@ namespace Logistics.DAL.InfoManage
             parameters[0].Value = data.Name;
             parameters[1].Value = "正常";
             bool sign = true;
-            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
-            if (temp == 0)
+            if (rows == 0)
                 sign = false;
             else
                 sign = true;
@@ -62,9 +62,9 @@ namespace Logistics.DAL.InfoManage
             parameters[0].Value = data.Name;
             parameters[1].Value = PKID;
             bool sign = true;
-            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
-            if (temp == 0)
+            if (rows == 0)
                 sign = false;
             else
                 sign = true;
@@ -89,9 +89,9 @@ namespace Logistics.DAL.InfoManage
             ///参数赋值
             parameters[0].Value = PKID;
             bool sign = true;
-            int temp = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
+            int rows = OleDbHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
 
-            if (temp == 0)
+            if (rows == 0)
                 sign = false;
             else
                 sign = true;

@@ -13,7 +13,7 @@ namespace Logistics.DAL.SpeechSMS
     {
         public DataSet Find(string freightBillCode, string mobilePhone, string type, DateTime begin, DateTime end,string rptCode)
         {
-            string sq = @"SELECT MH.*,FB.货运单编号,FBPKID=FB.PKID,MH_TypeDisplay=dbo.f_GetDecodeText(MH_Type,'FBS'),
+            string sql = @"SELECT MH.*,FB.货运单编号,FBPKID=FB.PKID,MH_TypeDisplay=dbo.f_GetDecodeText(MH_Type,'FBS'),
                     RPT_Code,
                     RPT_CodeDisplay=dbo.f_GetDecodeText(MRI.RPT_Code,'MSR'),RPT_Desc
                     FROM CS_MsgHistory  AS MH
@@ -44,17 +44,17 @@ namespace Logistics.DAL.SpeechSMS
             }
             cond +=" AND (MH_SendTime BETWEEN @begin AND @end)" ;
 
-            sq += cond;
+            sql += cond;
             SqlParameter bp = new SqlParameter( "@begin", begin);
             SqlParameter ep = new SqlParameter("@end", end);
             pars.Add(bp);
             pars.Add(ep);
-            return OleDbHelper.ExecuteDataset( CommandType.Text, sq, pars.ToArray());
+            return OleDbHelper.ExecuteDataset( CommandType.Text, sql, pars.ToArray());
         }
 
         public DataSet Find(long freightBillPKID , string msgType)
         {
-            string sq = @"SELECT MH.*,FB.货运单编号,MH_TypeDisplay=dbo.f_GetDecodeText(MH_Type,'FBS') FROM CS_MsgHistory  AS MH
+            string sql = @"SELECT MH.*,FB.货运单编号,MH_TypeDisplay=dbo.f_GetDecodeText(MH_Type,'FBS') FROM CS_MsgHistory  AS MH
                     LEFT JOIN YS_FreightBill AS FB ON MH.MH_FreightBillPKID=FB.PKID WHERE 1=1 ";
             string cond = "";
             List<SqlParameter> pars = new List<SqlParameter>();
@@ -64,8 +64,8 @@ namespace Logistics.DAL.SpeechSMS
                 cond += " AND MH_Type=@msgType";
                 pars.Add(new SqlParameter("@msgType", msgType));
             }
-            sq += cond;
-            return OleDbHelper.ExecuteDataset(CommandType.Text, sq, pars.ToArray());
+            sql += cond;
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, pars.ToArray());
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace Logistics.DAL.TakeManage
 
             if (!String.IsNullOrEmpty(hasBaoHuo))
             {
-                if (hasBaoHuo == 1.ToString())
+                if (hasBaoHuo == "1")
                     conditions += " AND BH_TruckPKID IS NOT NULL";
                 else
                     conditions += " AND BH_TruckPKID IS NULL";

@@ -20,11 +20,11 @@ namespace Logistics.DAL.TakeManage
         public IList<CustomerPickUpDetailEntity> GetByMainID(long PKID)
         {
 
-            ICriterion[] creition = new ICriterion[] { 
+            ICriterion[] criteria = new ICriterion[] { 
                 Expression.Eq("CP_PKID", PKID) 
             };
 
-            return GetByCriteria(creition);
+            return GetByCriteria(criteria);
 
         }
     }

@@ -266,7 +266,7 @@ namespace Logistics.DAL.TakeManage
         {
             SqlParameter paramBillID = new SqlParameter("@billID", BillID);
             SqlParameter paramConsignCustomerName = new SqlParameter("@consignCustomerName", ConsignCustomerName);
-            SqlParameter inceptCustomerName = new SqlParameter("@inceptCustomerName", InceptCustomerName);
+            SqlParameter paramInceptCustomerName = new SqlParameter("@inceptCustomerName", InceptCustomerName);
             SqlParameter paramState = new SqlParameter("@state", state);
             SqlParameter paramSectionStart = new SqlParameter("@sectionStart ", sectionStart);
             SqlParameter paramTerminus = new SqlParameter("@terminus ", terminus);
@@ -282,7 +282,7 @@ namespace Logistics.DAL.TakeManage
                                               "P_QueryFreightBill",
                                               paramBillID,
                                               paramConsignCustomerName,
-                                              inceptCustomerName,
+                                              paramInceptCustomerName,
                                               paramState,
                                               paramSectionStart,
                                               paramTerminus,
@@ -639,17 +639,17 @@ WHERE (hy.数据状态<>'作废' OR hy.数据状态 IS NULL) and (托运日期 b
         public string CheckBill(string billID)
         {
             DataSet ds = new BillDispenseDAO().Find("货运单", null);
-            string strDepartment = null;
+            string inceptDot = null;
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
                 if (Convert.ToInt32(billID) <= Convert.ToInt32(dr["单据结束号"]) && Convert.ToInt32(billID) >= Convert.ToInt32(dr["单据开始号"]))
                 {
-                    strDepartment = dr["接货点"].ToString();
+                    inceptDot = dr["接货点"].ToString();
                 }
             }
 
-            return strDepartment;
+            return inceptDot;
         }
         /// <summary>
         /// 检查输入的当前单据编号是否已找存在.
@@ -696,8 +696,8 @@ WHERE (hy.数据状态<>'作废' OR hy.数据状态 IS NULL) and (托运日期 b
         /// <summary>
         /// 客户欠款(挂帐客户,财务结帐),等客户付帐后,结帐员为其结帐
         /// </summary>
-        /// <param name="PKID">stuff PK id</param>
-        /// <param name="State">exchage state</param>
+        /// <param name="PKID">货运单PKID</param>
+        /// <param name="State">结帐状态</param>
         /// <returns>执行是否成功</returns>
         public bool UpdateJieZhangState(long PKID, string State)
         {

@@ -7,7 +7,7 @@ using Logistics.Model.TakeManage;
 namespace Logistics.DAL.TakeManage
 {
     /// <summary>
-    /// Description of YS_FreightBilllMsgSetDAO.
+    /// Description of FreightBillMsgSetDAO.
     /// </summary>
     public class FreightBillMsgSetDAO:NHDAO<FreightBillMsgSetEntity,long>
     {

@@ -37,19 +37,19 @@ namespace Logistics.DAL.TakeManage
         public DataSet Find(string startCityId, string endCityId)
         {
             string sql = "SELECT YS_GoodsPrice.*,GP_StartCityName=dbo.f_GetCityName(GP_StartCityId),GP_EndCityName=dbo.f_GetCityName(GP_EndCityID) FROM YS_GoodsPrice WHERE 1=1";
-            string str2 = "";
+            string conditions = "";
             List<SqlParameter> parameters = new List<SqlParameter>();
             if (!StringHelper.IsNullOrEmpty(startCityId))
             {
-                str2 = str2 + " AND GP_StartCityId=@StartCityId";
+                conditions = conditions + " AND GP_StartCityId=@StartCityId";
                 parameters.Add(new SqlParameter("@StartCityId", startCityId));
             }
             if (!StringHelper.IsNullOrEmpty(endCityId))
             {
-                str2 = str2 + " AND GP_EndCityID=@EndCityId";
+                conditions = conditions + " AND GP_EndCityID=@EndCityId";
                 parameters.Add(new SqlParameter("@EndCityId", endCityId));
             }
-            sql = sql + str2;
+            sql = sql + conditions;
             return OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters.ToArray());
         }
     }

@@ -117,26 +117,26 @@ namespace Logistics.DAL.TakeManage
         /// <returns>多个城市树枝</returns>
         public IList<CityEntity> GetEndCityInPact(long PKID,string SendMode,string state)
         {
-            string hql = string.Empty;
-            string stateCss = string.Empty;
+            string sql = string.Empty;
+            string stateCondition = string.Empty;
             if (!StringHelper.IsNullOrEmpty(state))
             {
                 if (state == "001"){
-                    stateCss = string.Format(" and 事件名称='{0}'", state);
+                    stateCondition = string.Format(" and 事件名称='{0}'", state);
                 }else{
-                    stateCss = string.Format(" and 事件名称 in ({0})", "002,004,006"); ;
+                    stateCondition = string.Format(" and 事件名称 in ({0})", "002,004,006");
                 }
             }
-            string sendModeCss = string.Empty;
+            string sendModeCondition = string.Empty;
             if (SendMode == "1") {
-                sendModeCss = " and 取货方式 ='自提'";
+                sendModeCondition = " and 取货方式 ='自提'";
             } 
             else if ( SendMode == "2") {
-                sendModeCss = " and 取货方式  ='送货'";
+                sendModeCondition = " and 取货方式  ='送货'";
             } 
-            hql = @"SELECT * FROM JB_City WHERE PKID  IN(SELECT DISTINCT InceptCityID FROM V_FreightBillInPact WHERE PactPKID=" + PKID + stateCss + sendModeCss + ")";
+            sql = @"SELECT * FROM JB_City WHERE PKID  IN(SELECT DISTINCT InceptCityID FROM V_FreightBillInPact WHERE PactPKID=" + PKID + stateCondition + sendModeCondition + ")";
             ISession session = NHHelper.Instance.GetSession();
-            ISQLQuery query = session.CreateSQLQuery(hql);
+            ISQLQuery query = session.CreateSQLQuery(sql);
             query.AddEntity(typeof(CityEntity));
             return query.List<CityEntity>();
         }
@@ -248,26 +248,26 @@ namespace Logistics.DAL.TakeManage
         public DataSet FindPactDetails(long returnBillPKID, string state)
         {
 
-            string hql = string.Empty; ;
-            string stateCss = string.Empty;
+            string sql = string.Empty;
+            string stateCondition = string.Empty;
             if (!StringHelper.IsNullOrEmpty(state))
             {
                 if (state == "001"){
-                    stateCss = string.Format(" and FB.事件名称='{0}'", state);
+                    stateCondition = string.Format(" and FB.事件名称='{0}'", state);
                 }else{
-                    stateCss = string.Format(" and FB.事件名称 in ({0})", "002,004,006"); ;
+                    stateCondition = string.Format(" and FB.事件名称 in ({0})", "002,004,006");
                 }
             }
-            hql = @"SELECT P.PactCode,PD.件数,FBD.重量,FBD.体积,PieceSource=FBD.件数,FBD.运输费,dq1.CI_Name AS ConsignCityName,dq2.CI_Name AS InceptCityName,FB.货运单编号,取货方式," +
+            sql = @"SELECT P.PactCode,PD.件数,FBD.重量,FBD.体积,PieceSource=FBD.件数,FBD.运输费,dq1.CI_Name AS ConsignCityName,dq2.CI_Name AS InceptCityName,FB.货运单编号,取货方式," +
                   @" FB.发货客户,FB.收货客户, FB.中转地, FB.发货客户电话,FB.收货客户电话,FB.收货客户地址,FBD.货物名称,
                      FBD.PKID,FBD.货运单PKID FROM YS_FreightBill  AS FB  INNER JOIN YS_FreightBillDetail AS FBD ON FB.PKID = FBD.货运单PKID " +
                   @" INNER JOIN YS_PactDetail AS PD ON FBD.PKID = PD.货运单详表PKID  INNER JOIN YS_Pact AS P ON P.PKID = PD.货运回执单PKID " +
-                  @" LEFT JOIN JB_City AS dq1 ON dq1.PKID=FB.ConsignCityID  LEFT JOIN JB_City AS dq2 ON dq2.PKID=FB.InceptCityID  WHERE P.PKID = @returnBillPKID and PD.件数 > 0 "+stateCss+" order by InceptCityID asc,货运单PKID asc";
+                  @" LEFT JOIN JB_City AS dq1 ON dq1.PKID=FB.ConsignCityID  LEFT JOIN JB_City AS dq2 ON dq2.PKID=FB.InceptCityID  WHERE P.PKID = @returnBillPKID and PD.件数 > 0 "+stateCondition+" order by InceptCityID asc,货运单PKID asc";
             SqlParameter[] param = { 
                  new SqlParameter("@returnBillPKID",SqlDbType.Int)       
             };
             param[0].Value = returnBillPKID;
-            return OleDbHelper.ExecuteDataset(CommandType.Text, hql, param);
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, param);
 
         }
         #endregion
@@ -282,7 +282,7 @@ namespace Logistics.DAL.TakeManage
         public DataSet FindPactDetails2(long returnBillPKID, string state)
         {
 
-            string hql = @"SELECT P.PactCode,PD.件数,FBD.重量,FBD.体积,PieceSource=FBD.件数,dq1.CI_Name AS ConsignCityName,dq2.CI_Name AS InceptCityName,FB.货运单编号,FB.发货客户,FB.收货客户, FB.中转地, FB.发货客户电话,FB.收货客户电话,FB.收货客户地址,FBD.货物名称,
+            string sql = @"SELECT P.PactCode,PD.件数,FBD.重量,FBD.体积,PieceSource=FBD.件数,dq1.CI_Name AS ConsignCityName,dq2.CI_Name AS InceptCityName,FB.货运单编号,FB.发货客户,FB.收货客户, FB.中转地, FB.发货客户电话,FB.收货客户电话,FB.收货客户地址,FBD.货物名称,
                      FBD.PKID,FBD.货运单PKID FROM YS_FreightBill  AS FB  INNER JOIN YS_FreightBillDetail AS FBD ON FB.PKID = FBD.货运单PKID " +
                           @" INNER JOIN YS_PactDetail AS PD ON FBD.PKID = PD.货运单详表PKID  INNER JOIN YS_Pact AS P ON P.PKID = PD.货运回执单PKID " +
                           @" LEFT JOIN JB_City AS dq1 ON dq1.PKID=FB.ConsignCityID  LEFT JOIN JB_City AS dq2 ON dq2.PKID=FB.InceptCityID  WHERE P.PKID = @returnBillPKID and PD.件数 > 0 order by InceptCityID asc";
@@ -290,7 +290,7 @@ namespace Logistics.DAL.TakeManage
                  new SqlParameter("@returnBillPKID",SqlDbType.Int)       
             };
             param[0].Value = returnBillPKID;
-            return OleDbHelper.ExecuteDataset(CommandType.Text, hql, param);
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, param);
 
         }
         #endregion
@@ -464,8 +464,7 @@ namespace Logistics.DAL.TakeManage
             ISession session = NHHelper.Instance.GetSession();
             ISQLQuery query = session.CreateSQLQuery(sql);
             query.AddEntity(typeof(PactDetailEntity));
-            IList<PactDetailEntity> list = query.List<PactDetailEntity>();
-            return list;
+            return query.List<PactDetailEntity>();
         }
         #endregion
 
@@ -525,32 +524,32 @@ namespace Logistics.DAL.TakeManage
         public IList<PactVO> FindForDriverAccount(DateTime startDate, DateTime endDate,
             string driverName, string pactNo,string isBelongCom,string hasBaoZhang)
         {
-            string hql = "";
+            string sql = "";
 
-            string param = " AND (起运时间 BETWEEN :start AND :end)";
+            string conditions = " AND (起运时间 BETWEEN :start AND :end)";
             if (!StringHelper.IsNullOrEmpty(isBelongCom))
             {
-                param = param + "  AND 公司车=:isBelongCom";
+                conditions = conditions + "  AND 公司车=:isBelongCom";
             }
             if (!StringHelper.IsNullOrEmpty(driverName))
             {
-                param = param + " AND 主司机名称 like :driverName  ";
+                conditions = conditions + " AND 主司机名称 like :driverName  ";
             }
             if (!StringHelper.IsNullOrEmpty(pactNo))
             {
-                param = param + " AND pact.PactCode like :pactNo ";
+                conditions = conditions + " AND pact.PactCode like :pactNo ";
             }
             if (!StringHelper.IsNullOrEmpty(hasBaoZhang))
             {
-                param = param + " AND pact.DriverAccount_Lr=:hasBaoZhang  ";
+                conditions = conditions + " AND pact.DriverAccount_Lr=:hasBaoZhang  ";
             }
-            if (param != null)
+            if (conditions != null)
             {
-                hql = pactVOSql + param;
+                sql = pactVOSql + conditions;
             }
-            hql += " ORDER BY 起运时间 DESC";
+            sql += " ORDER BY 起运时间 DESC";
             ISession session = NHHelper.Instance.GetSession();
-            ISQLQuery query = session.CreateSQLQuery(hql);
+            ISQLQuery query = session.CreateSQLQuery(sql);
             query.SetParameter<DateTime>("start", startDate);
             query.SetParameter<DateTime>("end", endDate);
             if (!StringHelper.IsNullOrEmpty(isBelongCom))
@@ -580,11 +579,11 @@ namespace Logistics.DAL.TakeManage
         /// <returns></returns>
         public PactVO GetPactVOById(long pactPKID)
         {
-            string hql = pactVOSql;
-            string param = " AND PKID=:pkid";
-            hql += param;
+            string sql = pactVOSql;
+            string conditions = " AND PKID=:pkid";
+            sql += conditions;
             ISession session = NHHelper.Instance.GetSession();
-            ISQLQuery query = session.CreateSQLQuery(hql);
+            ISQLQuery query = session.CreateSQLQuery(sql);
             query.SetParameter<long>("pkid", pactPKID);
             query.AddEntity(typeof(PactVO));
             IList<PactVO> list = query.List<PactVO>();
@@ -657,36 +656,36 @@ namespace Logistics.DAL.TakeManage
             string sql = @"SELECT * FROM V_FreightBillInPact WHERE PKID NOT IN(SELECT V.PKID FROM V_FreightBillInPact  AS V
                 RIGHT JOIN YS_FreightBillEvent  AS E ON V.PKID=E.货运单PKID ";
 
-            string param = " WHERE  E.事件名称='004'";
+            string conditions = " WHERE  E.事件名称='004'";
 
-            param += "  AND PactPKID=" + pactPKID;
+            conditions += "  AND PactPKID=" + pactPKID;
             if (!ignoreCity)
             {
-                param += " AND V.InceptCityID=" + cityId;
+                conditions += " AND V.InceptCityID=" + cityId;
             }
-            param += ")";
-            param += " AND PactPKID=" + pactPKID;
+            conditions += ")";
+            conditions += " AND PactPKID=" + pactPKID;
             if (!ignoreCity)
             {
-                param += " AND InceptCityID=" + cityId;
+                conditions += " AND InceptCityID=" + cityId;
             }
-            sql += param;
+            sql += conditions;
             return OleDbHelper.ExecuteDataset(CommandType.Text, sql);
         }
         public IList<CityEntity> GetEndCityInPact(long PKID)
         {
-            string hql = "SELECT * FROM JB_City WHERE PKID  IN(SELECT DISTINCT InceptCityID FROM V_FreightBillInPact WHERE PactPKID=" + PKID + ")";
+            string sql = "SELECT * FROM JB_City WHERE PKID  IN(SELECT DISTINCT InceptCityID FROM V_FreightBillInPact WHERE PactPKID=" + PKID + ")";
             ISession session = NHHelper.Instance.GetSession();
-            ISQLQuery query = session.CreateSQLQuery(hql);
+            ISQLQuery query = session.CreateSQLQuery(sql);
             query.AddEntity(typeof(CityEntity));
             return query.List<CityEntity>();
         }
 
         public IList<LineTypeEntity> GetLineTypesInPact(long PKID)
         {
-            string hql = "SELECT * FROM JB_LineType WHERE PKID  IN(SELECT DISTINCT LineTypeID FROM V_FreightBillInPact WHERE PactPKID=" + PKID + ")";
+            string sql = "SELECT * FROM JB_LineType WHERE PKID  IN(SELECT DISTINCT LineTypeID FROM V_FreightBillInPact WHERE PactPKID=" + PKID + ")";
             ISession session = NHHelper.Instance.GetSession();
-            ISQLQuery query = session.CreateSQLQuery(hql);
+            ISQLQuery query = session.CreateSQLQuery(sql);
             query.AddEntity(typeof(LineTypeEntity));
             return query.List<LineTypeEntity>();
         }

@@ -8,12 +8,12 @@ namespace Logistics.DAL.TakeManage
     {
         public PactDetailEntity GetPactDetailEntity(long freightBillDetailsPKID, long pactPKID)
         {
-            IList<PactDetailEntity> byCriteria = this.GetByCriteria(new ICriterion[] { Restrictions.Eq("ReturnReceiptPKID", pactPKID), Restrictions.Eq("FreightBillDetailPKID", freightBillDetailsPKID) });
-            if (byCriteria.Count == 0)
+            IList<PactDetailEntity> list = this.GetByCriteria(new ICriterion[] { Restrictions.Eq("ReturnReceiptPKID", pactPKID), Restrictions.Eq("FreightBillDetailPKID", freightBillDetailsPKID) });
+            if (list.Count == 0)
             {
                 return null;
             }
-            return byCriteria[0];
+            return list[0];
         }
     }
 }

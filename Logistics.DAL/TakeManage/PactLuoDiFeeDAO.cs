@@ -115,8 +115,7 @@ namespace Logistics.DAL.TakeManage
                     PF_LuoDiFee=SUM(ISNULL(PF_LuoDiFee,0)) 
                     FROM YS_PactLuoDiFee WHERE PF_PactPKID IN(" + string.Join(",", pactIdNames) + ") GROUP BY PF_PaymentMode_CD";
 
-            DataSet ds=OleDbHelper.ExecuteDataset(System.Data.CommandType.Text, sqlString, parameters);
-            return ds;
+            return OleDbHelper.ExecuteDataset(System.Data.CommandType.Text, sqlString, parameters);
         }
 
         #endregion

@@ -11,16 +11,16 @@ namespace Logistics.DAL.TakeManage
     {
         public DataSet FindTransfer(string freightBillID, string transferAddress, DateTime beginDate, DateTime endDate)
         {
-            string str = "SELECT a.PKID,a.货运单编号,a.中转地,a.中转验收人,a.验收时间,a.描述,a.中转公司名,\r\n                a.中转地址,a.中转地电话,a.中转费,a.中转后单号,a.TransferDot\r\n                FROM YS_Transfer a,YS_FreightBill b WHERE \r\n                a.货运单编号=b.货运单编号 AND (a.验收时间 BETWEEN @beginDate and @endDate)";
+            string sql = "SELECT a.PKID,a.货运单编号,a.中转地,a.中转验收人,a.验收时间,a.描述,a.中转公司名,\r\n                a.中转地址,a.中转地电话,a.中转费,a.中转后单号,a.TransferDot\r\n                FROM YS_Transfer a,YS_FreightBill b WHERE \r\n                a.货运单编号=b.货运单编号 AND (a.验收时间 BETWEEN @beginDate and @endDate)";
             List<SqlParameter> parameters = new List<SqlParameter>();
             if (!StringHelper.IsNullOrEmpty(freightBillID))
             {
-                str = str + " and a.货运单编号 like '%' + @freightBillID + '%'";
+                sql = sql + " and a.货运单编号 like '%' + @freightBillID + '%'";
                 parameters.Add(new SqlParameter("@freightBillID", freightBillID));
             }
             if (!StringHelper.IsNullOrEmpty(transferAddress))
             {
-                str = str + " and a.中转地 like '%' + @transferAddress + '%'";
+                sql = sql + " and a.中转地 like '%' + @transferAddress + '%'";
                 parameters.Add(new SqlParameter("@transferAddress", transferAddress));
             }
             SqlParameter beginDateParameter = new SqlParameter("@beginDate", SqlDbType.DateTime);
@@ -29,7 +29,7 @@ namespace Logistics.DAL.TakeManage
             endDateParameter.Value = endDate;
             parameters.Add(beginDateParameter);
             parameters.Add(endDateParameter);
-            return OleDbHelper.ExecuteDataset(CommandType.Text, str, parameters.ToArray());
+            return OleDbHelper.ExecuteDataset(CommandType.Text, sql, parameters.ToArray());
         }
 
         public DataSet FindNewTransfer(int terminus)
